@@ -1,0 +1,173 @@
+using System;
+using System.Xml;
+
+namespace schedule_nurse {
+    // 개인별 시프트 종류
+    public class Shifton {
+        //시작일 또는 그 이후 N일부터 시작 또는 Sunday, October 8, 2017 일주일 중 일 또는 10/8/2017 날짜
+        int day = -1; // 시작일 또는 그 이후 N일부터 시작 
+        public double weight; // 가중치
+        public string shift_group_id; // 시프트 그룹 ID
+        public string shift_type; //D, SL 근무 시간표 7a, 7b, 8b 등
+        public string employee; // 개인 ID
+        public Shiftgroup shiftgroup; // 시프트 그룹
+        public Date date; // ex: Sunday, October 8, 2017
+        
+        // 날짜 얻기
+        public System.DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
+            System.DateTime start = SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0);
+            // day counts from StartDate: day 0 is StartDate itself and day 3 is three days later.
+            // Otherwise the stored date decides.
+            if (day >= 0) { // 시작일로부터 몇일 후인지 표시
+                return start.AddDays(day);
+            }
+            return date.get_datetime();
+        }
+
+        // 시프트 또는 시프트 그룹 설정
+        public void set_datagridview_shift_type(SchedulingPeriod sp, string s) {
+            // A known shift ID sets shift_type; any other text is taken as a shift group ID.
+            bool dmy = false;
+            if (sp.is_shift_id(s, ref dmy)) {//탐색
+                shift_type = s;
+                return;
+            }
+            shift_group_id = s;
+        }
+
+        // 날짜 문자열 설정
+        public void set_datagridview_day_string(string s) {
+            // Integer text sets the day offset. Any other text goes to date, which must already
+            // exist.
+            if (Gloval.TryParseToInt(s)) {
+                day = Convert.ToInt32(s);
+                return;
+            }
+            date.set_Date(s);
+        }
+        // xml 코딩
+        public string make_xml_string() {
+            // The weight attribute is always written as 1, whatever weight holds.
+            const string w_one = "<ShiftOn weight=\"1\">";
+
+            string s = w_one;
+            s += "<EmployeeID>";
+            s += employee;
+            s += "</EmployeeID>";
+            if (day != -1) {
+                s += "<Day>";
+                s += day.ToString();
+                s += "</Day>";
+            }
+            // date is read without a null check, so it must be set even when only day is used.
+            if (date.has_date_indication()) {
+                s += "<Date>";
+                s += date.make_xml_string();
+                s += "</Date>";
+            }
+            if (shift_type != null && shift_type.Length >= 1) {
+                s += "<Shift>";
+                s += shift_type;
+                s += "</Shift>";
+            }
+            if (shift_group_id != null && shift_group_id.Length >= 1) {
+                s += "<ShiftGroup>";
+                s += shift_group_id;
+                s += "</ShiftGroup>";
+            }
+            s += "</ShiftOn>\r\n";
+            return s;
+        }
+
+        // datagridview 관련 함수
+        public string get_datagridview_shift() {
+            if (shift_type != null && shift_type.Length >= 1) {
+                return shift_type;
+            } else {
+                // Falls back to the embedded group object's id, not shift_group_id.
+                return shiftgroup.id;
+            }
+        }
+
+        // datagridview에 표시할 날짜 문자열
+        public string get_datagridview_string() {
+            if (day != -1) {
+                return day.ToString();
+            } else {
+                return date.get_datetime().ToString(); // 데이터타임속에 있는 일들만 스트링으로 변환
+            }
+        }
+
+
+
+        // xml을 클래스로 
+        public void make_class(XmlNode node, SchedulingPeriod sp) {
+            XmlNodeList list = node.ChildNodes;
+            string s = node.OuterXml;
+            int i = s.IndexOf("weight=");
+            if (i >= 0) {
+                // Skips "weight=" plus the opening quote (7 + 1 characters), so weight="3" yields
+                // 3. Only whole numbers convert; 1.5 throws, and so does a missing closing quote.
+                i += 8;
+                int e = s.IndexOf("\"", i);
+                string a = s.Substring(i, e - i);
+                weight = Convert.ToInt32(a);
+            }
+            foreach (XmlNode a in list) {
+                if (a.Name == "EmployeeID") {
+                    employee = sp.get_employee(a.InnerText);
+                } else if (a.Name == "Date") {
+                    date = new Date();
+                    date.make_class(a);
+                } else if (a.Name == "ShiftTypeID" || a.Name == "Shift") {
+                    shift_type = sp.get_shift(a.InnerText);
+                } else if (a.Name == "ShiftGroupID") {
+                    shift_group_id = Gloval.get_shift_group(a.InnerText);
+                } else if (a.Name == "ShiftGroup") {
+                    shiftgroup = new Shiftgroup();
+                    shiftgroup.make_class(a, sp);
+                } else if (a.Name == "Day") {
+                    day = Convert.ToInt32(a.InnerText);
+                }
+            }
+            
+        }
+
+        private int get_startday(SchedulingPeriod sp) {
+            if(day != -1) {
+                // -1 means no offset was given, so the date is mapped to a column index.
+                return day;
+            }
+            return sp.day_selection(date);
+        }
+
+        // 컬럼 제약조건 그리기
+        public string draw_constraint(SchedulingPeriod sp) {
+            string s = "//ShiftonRequests\r\n";
+            int day0 = get_startday(sp);
+            int person = sp.get_person_n(employee);
+            // An embedded group object takes priority over shift_type, and shift_type over a group
+            // looked up by ID. With none set, only the comment line is returned. Person 2, day 5,
+            // shift D gives $DayEntry(1,X[2][5][_D]);
+            if (shiftgroup != null) {
+                s += shiftgroup.draw_element(person, day0);
+                s += "\r\n";
+            } else if (shift_type != null) {
+                s += "$DayEntry(1,X[";
+                s += person.ToString();
+                s += "][";
+                s += day0.ToString();
+                s += "][_";
+                s += shift_type;
+                s += "]);\r\n";
+            } else if (shift_group_id != null) {
+                Shiftgroup sg = sp.get_shift_group(shift_group_id);
+                s += sg.draw_element(person, day0);
+                s += "\r\n";
+            }
+            return s;
+        }
+
+    }
+
+}
