@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+using WindowsFormsApplication1;
+using Xunit;
+
+namespace Tests
+{
+    public class MainWindowTests
+    {
+        [Fact]
+        public void Main_window_opens_as_mdi_parent_with_its_menu_and_closes()
+        {
+            Form1 form = new Form1();
+            form.Argument = "";
+            form.command_line = false;
+            form.Show();
+            Application.DoEvents();
+            Assert.True(form.IsMdiContainer);
+            Assert.NotNull(form.MainMenuStrip);
+            Assert.NotEqual("", form.MainMenuStrip.Items[0].Text);
+            form.Close();
+            Application.DoEvents();
+            Assert.True(form.IsDisposed);
+        }
+    }
+}
