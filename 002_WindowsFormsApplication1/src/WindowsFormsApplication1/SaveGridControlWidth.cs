@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.ImportExport;
 using Microsoft.Win32;
-using ToolStripDemo;
 
 namespace WindowsFormsApplication1
 {

@@ -23,6 +23,9 @@ namespace WindowsFormsApplication1
         /// 3 keeps its limits in the double fields.
         /// </summary>
         public int constraint_type;
+
+        // constraint_type values used by the SchedulingPeriod import
+        public enum TYPES { RANGE = 1, DOUBLE = 4 }
         /// <summary>
         /// A value of 0 means a hard limit, and 1 or more means a weighted limit. When grading,
         /// levels 0 and 7 both mark a breach as -1, and any other level marks it as 1.
@@ -1303,7 +1306,7 @@ namespace WindowsFormsApplication1
             // phase index. Only phases whose name equals shift_type are graded, and all others
             // stay blank.
             System.Collections.Generic.SortedSet<int> all_dd = SingleA.get_property_days("");
-            System.Collections.Generic.SortedSet<int> all_tt = SingleA.get_property_datetime("");
+            System.Collections.Generic.SortedSet<DateTime> all_tt = SingleA.get_property_datetime("");
             System.Collections.Generic.SortedSet<int> day_set1 = SingleA.get_property_days(primary_day_type);
 
             int dpn = SingleA.get_phases().get_phases_per_day();

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Syncfusion.Windows.Forms.Grid;
 using System.Resources;
-using Dashboard.tool;
 
 using ExtensionMethods;
 

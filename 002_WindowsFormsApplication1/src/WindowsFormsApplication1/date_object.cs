@@ -4,21 +4,11 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 using System.Globalization;
-using NJsonSchema;
-using ScintillaNET;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Forms.Grid;
 using Newtonsoft.Json;
-using Sgry.Azuki;
-using Reporting;
-using Tidy;
-using Drawing;
 using ExtensionMethods;
-using GraphLib;
-using GUI;
-using static Calendar.Format; 
 using static HolidayChecker;
-using static MyClassLibrary.no_task_name;
 
 namespace WindowsFormsApplication1
 {

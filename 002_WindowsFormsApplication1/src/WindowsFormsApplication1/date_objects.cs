@@ -6,21 +6,11 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
-using NJsonSchema;
-using ScintillaNET;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Forms.Grid;
 using Newtonsoft.Json;
-using Sgry.Azuki;
-using Reporting;
-using Tidy;
-using Drawing;
 using ExtensionMethods;
-using GraphLib;
-using GUI;
-using static Calendar.Format; 
 using static HolidayChecker;
-using static MyClassLibrary.no_task_name;
 
 namespace WindowsFormsApplication1
 {

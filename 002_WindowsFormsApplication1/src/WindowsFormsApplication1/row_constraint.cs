@@ -54,6 +54,12 @@ namespace WindowsFormsApplication1
 
         public int constraint_type = 0; // 0 = max, 1 = max/min, 2 = WorkTime, 3 ShiftTime
 
+        // constraint_type values as the row constraint page names them
+        public enum Type { DAY_PATTERN = 0, DAY_PATTERN_NUM = 1, HOUR_NUM = 2, PHASE_NUM = 3 }
+
+        // constraint_type values as the SchedulingPeriod import names them
+        public enum TYPES { SERQUENCE = 0, RANGE = 1, TIMERANGE = 2 }
+
         public int soft_constraint_level = 0;
 
         public row_constraint(string def_name_, bool phase_mode_ = false)

@@ -34,6 +34,9 @@ namespace WindowsFormsApplication1
         public string2()
         {
         }
+        // first and second read as a (src, dest) shift pair
+        public string src { get { return first; } }
+        public string dest { get { return second; } }
         /// <summary>
         /// Orders by first, then by second on a tie, using culture-sensitive string comparison.
         /// Null sorts before any instance; comparing to another type throws.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using MapleTemp;
 using ExtensionMethods;
 using System.Resources;
 using System.Collections.Specialized;
