@@ -1,4 +1,3 @@
-using Syncfusion.Styles;
 using Syncfusion.Windows.Forms.Grid;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Microsoft.CSharp.RuntimeBinder;
 using System.Security;
 using System.Resources;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Grid;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using Newtonsoft.Json;
