@@ -269,6 +269,20 @@ namespace schedule_nurse
             }
         }
 
+        public void make_class(XmlNode node)
+        {
+            this.id = node.Attributes["ID"].Value;
+            foreach (XmlNode node2 in node.ChildNodes)
+            {
+                if (node2.Name == "DayConstraint")
+                {
+                    DayConstraint dc = new DayConstraint();
+                    dc.make_class(node2);
+                    this.add(dc);
+                }
+            }
+        }
+
         public List<DayConstraint> get_dayconstraints()
         {
             return this.constraints;
@@ -976,6 +990,33 @@ namespace schedule_nurse
 
             result += "</Employee>\r\n";
             return result;
+        }
+
+        public void make_class(XmlNode node)
+        {
+            this.id = node.Attributes["ID"].Value;
+            int n = 0;
+            foreach (XmlNode node2 in node.ChildNodes)
+            {
+                if (node2.Name == "ContractID")
+                {
+                    this.contract_id = Gloval.get_contract(node2.InnerText);
+                }
+                else if (node2.Name == "Name")
+                {
+                    this.name = node2.InnerText;
+                }
+                else if (node2.Name == "StaticConstraintID")
+                {
+                    this.static_constraint_id = node2.InnerText;
+                }
+                else if (node2.Name == "Skills")
+                {
+                    Employee_Skills es = new Employee_Skills();
+                    es.make_class(node2);
+                    this.set_employee_skills(n++, es);
+                }
+            }
         }
 
         public Employee(int n)

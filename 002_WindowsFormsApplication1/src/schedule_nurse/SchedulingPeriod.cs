@@ -953,7 +953,7 @@ namespace schedule_nurse
         public SortedSet<string> get_shift_type(Cover c)
         {
             SortedSet<string> shifts = new SortedSet<string>();
-            DateTime start = c.timepriod.start;
+            DateTime start = c.timepriod.get_start_datetime();
             TimeSpan span = c.timepriod.get_time_span();
             foreach (Shift s in shift_types.array)
             {
@@ -2210,7 +2210,7 @@ namespace schedule_nurse
         {
             return shift_types.get_shift_n(key);
         }
-        public string draw_shift_label(string shift,int person,int day,bool group)
+        public string draw_shift_label(string shift,int person,int day,bool group=false)
         {
             string ret = "";
             if (!group)

@@ -23,6 +23,13 @@ namespace schedule_nurse {
             }
             return s;
         }
+        // xml을 클래스로: HH:mm[:ss]
+        public void make_class(XmlNode node) {
+            string[] t = node.InnerText.Trim().Split(':');
+            hour = Convert.ToInt32(t[0]);
+            min = Convert.ToInt32(t[1]);
+            sec = t.Length >= 3 ? Convert.ToInt32(t[2]) : 0;
+        }
     }
 
     public class Timeperiod {
