@@ -42,12 +42,27 @@ namespace schedule_nurse {
                     timepriod.make_class(a, sp);
                 } else if (a.Name == "Min") {
                     min = Convert.ToInt32(t);
+                    min_weight = get_weight(a);
                 } else if (a.Name == "Max") {
                     max = Convert.ToInt32(t);
+                    max_weight = get_weight(a);
                 } else if (a.Name == "Preferred") {
                     preferred = Convert.ToInt32(t);
+                    preferred_min_weight = preferred_max_weight = get_weight(a);
                 }
             }
+        }
+        // weight 속성 (없으면 0)
+        int get_weight(XmlNode a) {
+            XmlAttribute w = a.Attributes["weight"];
+            return w == null ? 0 : Convert.ToInt32(w.Value);
+        }
+        // <Min weight="w">n</Min>
+        string draw_bound(string tag, int n, int w) {
+            if (n < 0) {
+                return "";
+            }
+            return "<" + tag + (w > 0 ? " weight=\"" + w.ToString() + "\"" : "") + ">" + n.ToString() + "</" + tag + ">";
         }
         // xml 코딩
         public string make_xml_string() {
@@ -65,15 +80,8 @@ namespace schedule_nurse {
                 s += "<TimePeriod><Start>" + timepriod.get_start_datetime().ToString("HH:mm:ss") + "</Start><End>"
                     + timepriod.get_end_datetime().ToString("HH:mm:ss") + "</End></TimePeriod>";
             }
-            if (min >= 0) {
-                s += "<Min>" + min.ToString() + "</Min>";
-            }
-            if (max >= 0) {
-                s += "<Max>" + max.ToString() + "</Max>";
-            }
-            if (preferred >= 0) {
-                s += "<Preferred>" + preferred.ToString() + "</Preferred>";
-            }
+            s += draw_bound("Min", min, min_weight) + draw_bound("Max", max, max_weight);
+            s += draw_bound("Preferred", preferred, preferred_min_weight == preferred_max_weight ? preferred_min_weight : 0);
             return s + "</Cover>\r\n";
         }
     }

@@ -972,6 +972,10 @@ namespace schedule_nurse
             result += "<ContractID>";
             result += contract_id;
             result += "</ContractID>";
+            if (this.name != null)
+            {
+                result += "<Name>" + name + "</Name>";
+            }
             if(this.static_constraint_id != null)
             {
                 if (this.static_constraint_id.Length >= 1)

@@ -20,7 +20,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            const string w_one = "<DayOff weight=\"1\">";
+            string w_one = "<DayOff weight=\"" + weight + "\">";
 
             string s = w_one;
             s += "<EmployeeID>";

@@ -24,7 +24,7 @@ namespace schedule_nurse {
 
         // xml 코딩
         public string make_xml_string() {
-            const string w_default = "<DayOn weight=\"1\">";
+            string w_default = "<DayOn weight=\"" + weight + "\">";
             string s = w_default;
             s += "<EmployeeID>";
             s += employee;
@@ -75,12 +75,12 @@ namespace schedule_nurse {
                 weight = Convert.ToInt32(a);
             }
             foreach (XmlNode a in list) {
-                // Only ShiftTypeID, EmployeeID and Date are read, so day stays -1 after loading.
-                // EmployeeID is stored as written, with no lookup.
-                if (a.Name == "ShiftTypeID") {
-                    shift_type = sp.get_employee(a.InnerText);
+                // Only ShiftTypeID or Shift, EmployeeID and Date are read, so day stays -1 after
+                // loading.
+                if (a.Name == "ShiftTypeID" || a.Name == "Shift") {
+                    shift_type = sp.get_shift(a.InnerText);
                 } else if (a.Name == "EmployeeID") {
-                    employee = a.InnerText;
+                    employee = sp.get_employee(a.InnerText);
                 } else if (a.Name == "Date") {
                     date = new Date();
                     date.make_class(a);

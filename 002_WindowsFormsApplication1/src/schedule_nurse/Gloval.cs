@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace schedule_nurse {
     // 공용 변환 함수

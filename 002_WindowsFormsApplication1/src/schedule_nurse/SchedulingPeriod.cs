@@ -464,8 +464,7 @@ namespace schedule_nurse
                     }
                 }
                 // The anchor comes from one of three places, in order: a day offset from the
-                // period start, then an explicit date, then a weekday name. Only the first four
-                // weekday names are mapped here.
+                // period start, then an explicit date, then a weekday name.
                 if (p.start != -1)
                 {
                     DateTime st = new DateTime(startdate.year, startdate.month, startdate.day);
@@ -483,6 +482,9 @@ namespace schedule_nurse
                     else if (p.startday == "Saturday") { tmp.first_day_type = "土"; }
                     else if (p.startday == "Sunday") { tmp.first_day_type = "日"; }
                     else if (p.startday == "Monday") { tmp.first_day_type = "月"; }
+                    else if (p.startday == "Tuesday") { tmp.first_day_type = "火"; }
+                    else if (p.startday == "Wednesday") { tmp.first_day_type = "水"; }
+                    else if (p.startday == "Thursday") { tmp.first_day_type = "木"; }
                 }
                 List<ShiftLevel> pattern = new List<ShiftLevel>();
                 List<bool> inv_pattern = new List<bool>();
@@ -690,8 +692,7 @@ namespace schedule_nurse
                     }
                 }
                 // A contract with a minimum rest time gets one two-day forbidden sequence per
-                // shift pair (src then dest) that violates it. The continue below skips this
-                // contract's patterns, maxtot, maxseq and minseq entirely.
+                // shift pair (src then dest) that violates it.
                 if (c.min_rest_time != -1)
                 {
                     foreach (string2 s2 in shift_types.get_inhibit_shift(c.min_rest_time))
@@ -701,9 +702,7 @@ namespace schedule_nurse
                         row_constraint tmp = new row_constraint(defname, false);
                         tmp.use = true;
                         tmp.def_name = defname;
-                        // The rest-time pairs are attached to All_Staff, not to this contract's
-                        // staff.
-                        tmp.staff_property_type = "All_Staff";
+                        tmp.staff_property_type = c.id;
                         tmp.soft_constraint_level = 0;
                         tmp.constraint_type = 0;
                         tmp.primary_day_type = "今月";
@@ -721,7 +720,6 @@ namespace schedule_nurse
                         tmp.inv_pattern = inv_pattern;
                         tmp_list.Add(tmp);
                     }
-                    continue;
                 }
                 if (c.patterns != null)
                 {
@@ -965,18 +963,18 @@ namespace schedule_nurse
                     //開始時刻と終了時刻が上手く重なる場合はOK
                     if (c.timepriod.get_start_datetime() >= s.get_start_datetime() && c.timepriod.get_end_datetime() <= s.get_end_datetime())
                     {
-                        shifts.Add(s.id);
+                        shifts.Add(s.get_label());
                     }
                 }
                 else if (!c.timepriod.is2days_span() || s.is2days_span())
                 {
                     if (c.timepriod.get_start_datetime() >= s.get_start_datetime())
                     {
-                        shifts.Add(s.id);
+                        shifts.Add(s.get_label());
                     }
                     else if (c.timepriod.get_end_datetime().AddDays(1.0) <= s.get_end_datetime())
                     {
-                        shifts.Add(s.id);
+                        shifts.Add(s.get_label());
                     }
                 }
             }
@@ -1046,7 +1044,7 @@ namespace schedule_nurse
                     {
                         tmp.constraint_type = 0;
                     }
-                    else if (c.min_weight == c.max_weight)
+                    else if (preferred ? c.preferred_min_weight == c.preferred_max_weight : c.min_weight == c.max_weight)
                     {
                         tmp.constraint_type = (int)column_constraint.TYPES.RANGE;
                     }
@@ -1194,7 +1192,7 @@ namespace schedule_nurse
                     {
                         tmp.constraint_type = 0;
                     }
-                    else if (c.min_weight == c.max_weight)
+                    else if (preferred ? c.preferred_min_weight == c.preferred_max_weight : c.min_weight == c.max_weight)
                     {
                         tmp.constraint_type = (int)column_constraint.TYPES.RANGE;
                     }

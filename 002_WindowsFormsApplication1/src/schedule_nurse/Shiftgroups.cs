@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -22,27 +21,15 @@ namespace schedule_nurse {
             }
             return s + ")";
         }
-        // xml을 클래스로: <ShiftGroup ID="G"><Shift>E</Shift>…</ShiftGroup>, ID 없는 인라인 집합,
-        // 또는 그룹 ID 참조 <ShiftGroup>G</ShiftGroup>
+        // xml을 클래스로: <ShiftGroup ID="G"><Shift>E</Shift>…</ShiftGroup> 또는 ID 없는 인라인 집합
         public void make_class(XmlNode node, SchedulingPeriod sp) {
             XmlAttribute a_id = node.Attributes["ID"];
             if (a_id != null) {
                 id = a_id.Value;
             }
-            bool has_element = false;
             foreach (XmlNode a in node.ChildNodes) {
-                if (a.NodeType == XmlNodeType.Element) {
-                    has_element = true;
-                }
                 if (a.Name == "Shift") {
                     array.Add(sp.get_shift(a.InnerText.Trim()));
-                }
-            }
-            if (!has_element && node.InnerText.Trim().Length >= 1) {
-                id = node.InnerText.Trim();
-                Shiftgroup g = sp.get_shift_group(id);
-                if (g != null) {
-                    array.AddRange(g.array);
                 }
             }
         }

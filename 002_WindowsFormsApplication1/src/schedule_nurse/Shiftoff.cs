@@ -44,8 +44,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            // The weight attribute is always written as 1, whatever weight holds.
-            const string w_default = "<ShiftOff weight=\"1\">";
+            string w_default = "<ShiftOff weight=\"" + weight + "\">";
             string s = w_default;
             s += "<EmployeeID>";
             s += employee;
@@ -67,9 +66,9 @@ namespace schedule_nurse {
                 s += "</Shift>";
             }
             if (shift_group_id != null && shift_group_id.Length >= 1) {
-                s += "<ShiftGroup>";
+                s += "<ShiftGroupID>";
                 s += shift_group_id;
-                s += "</ShiftGroup>";
+                s += "</ShiftGroupID>";
             }
             s += "</ShiftOff>\r\n";
             return s;

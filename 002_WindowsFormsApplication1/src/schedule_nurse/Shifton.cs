@@ -47,8 +47,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            // The weight attribute is always written as 1, whatever weight holds.
-            const string w_one = "<ShiftOn weight=\"1\">";
+            string w_one = "<ShiftOn weight=\"" + weight + "\">";
 
             string s = w_one;
             s += "<EmployeeID>";
@@ -71,9 +70,11 @@ namespace schedule_nurse {
                 s += "</Shift>";
             }
             if (shift_group_id != null && shift_group_id.Length >= 1) {
-                s += "<ShiftGroup>";
+                s += "<ShiftGroupID>";
                 s += shift_group_id;
-                s += "</ShiftGroup>";
+                s += "</ShiftGroupID>";
+            } else if (shiftgroup != null) {
+                s += shiftgroup.make_xml_string();
             }
             s += "</ShiftOn>\r\n";
             return s;
