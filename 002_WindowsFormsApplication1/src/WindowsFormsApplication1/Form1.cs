@@ -243,6 +243,46 @@ namespace WindowsFormsApplication1
             swp.SaveOpenFileDialog(file);
         }
 
+        // Builds a new project from a SchedulingPeriod XML document.
+        public bool import_xml(string file)
+        {
+            singleA s;
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(file);
+                schedule_nurse.SchedulingPeriod sp = new schedule_nurse.SchedulingPeriod();
+                sp.make_class(doc.DocumentElement);
+                s = sp.make_singleA(rm);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+                return false;
+            }
+            set_singleA(s, "");
+            return true;
+        }
+
+        // Builds a new project from an INRC-II validator command-line file.
+        public bool import_nrc2(string file)
+        {
+            singleA s;
+            try
+            {
+                nrc2.Constraints c = new nrc2.Constraints();
+                c.load(file);
+                s = c.make_singleA(rm);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+                return false;
+            }
+            set_singleA(s, "");
+            return true;
+        }
+
         // Writes the open project as a SchedulingPeriod document.
         public void export_xml(string file)
         {
@@ -274,6 +314,17 @@ namespace WindowsFormsApplication1
         {
             string f = ask_file(new SaveFileDialog(), rm.GetString("project_filter"));
             if (f != null) save_file(f);
+        }
+
+        private void import_xml_Click(object sender, EventArgs e)
+        {
+            string f = ask_file(new OpenFileDialog(), rm.GetString("xml_filter"));
+            if (f != null) import_xml(f);
+        }
+        private void import_nrc2_Click(object sender, EventArgs e)
+        {
+            string f = ask_file(new OpenFileDialog(), rm.GetString("all_filter"));
+            if (f != null) import_nrc2(f);
         }
 
         private void export_xml_Click(object sender, EventArgs e)
@@ -326,6 +377,8 @@ namespace WindowsFormsApplication1
             add_item(fileToolStripMenuItem, "menu_open", open_Click);
             add_item(fileToolStripMenuItem, "menu_save", save_Click);
             add_item(fileToolStripMenuItem, "menu_saveas", saveas_Click);
+            add_item(fileToolStripMenuItem, "menu_import_xml", import_xml_Click);
+            add_item(fileToolStripMenuItem, "menu_import_nrc2", import_nrc2_Click);
             add_item(fileToolStripMenuItem, "menu_export_xml", export_xml_Click);
             add_item(fileToolStripMenuItem, "menu_exit", (s, e) => Close());
             add_item(windowToolStripMenuItem, "menu_days", (s, e) => gen_form2(1));
