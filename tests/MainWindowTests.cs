@@ -9,11 +9,7 @@ namespace Tests
         [Fact]
         public void Main_window_opens_as_mdi_parent_with_its_menu_and_closes()
         {
-            Form1 form = new Form1();
-            form.Argument = "";
-            form.command_line = false;
-            form.Show();
-            Application.DoEvents();
+            Form1 form = TestApp.Start();
             Assert.True(form.IsMdiContainer);
             Assert.NotNull(form.MainMenuStrip);
             Assert.NotEqual("", form.MainMenuStrip.Items[0].Text);
