@@ -31,7 +31,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 else if (e.KeyCode == Keys.Escape) { EndEdit(false); e.SuppressKeyPress = true; }
                 else if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down) { EndEdit(true); MoveBy(e.KeyCode == Keys.Up ? -1 : 1, 0); e.SuppressKeyPress = true; }
             };
-            text_editor.LostFocus += (s, e) => { if (editing && text_editor.Visible) EndEdit(true); };
+            text_editor.LostFocus += (s, e) => { if (editing && text_editor.Visible) EndEdit(true, false); };
             text_editor.GotFocus += (s, e) => CurrentCellControlGotFocus?.Invoke(this, new ControlEventArgs(text_editor));
             text_editor.DoubleClick += (s, e) => CurrentCellControlDoubleClick?.Invoke(this, new ControlEventArgs(text_editor));
             // A right click in the editor reaches the grid's own MouseClick (context menus).
@@ -159,7 +159,7 @@ namespace Syncfusion.Windows.Forms.Grid
             CurrentCellChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        internal void EndEdit(bool save)
+        internal void EndEdit(bool save, bool refocus = true)
         {
             if (!editing) return;
             if (drop_down.Visible) { drop_down.Close(); return; }
@@ -170,7 +170,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 string t = text_editor.Text;
                 text_editor.Visible = false;
                 if (save) Commit(t);
-                Focus();
+                if (refocus) Focus();
             }
             Invalidate();
         }

@@ -305,8 +305,10 @@ namespace Syncfusion.Windows.Forms.Grid
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
+            suppress_press = false;
             if (e.Handled) return;
             CurrentCellKeyDown?.Invoke(this, e);
+            suppress_press = e.SuppressKeyPress;
             if (e.Handled || e.SuppressKeyPress) return;
             switch (e.KeyCode)
             {
@@ -338,6 +340,7 @@ namespace Syncfusion.Windows.Forms.Grid
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
+            if (suppress_press) { suppress_press = false; e.Handled = true; return; }
             if (e.Handled || editing || char.IsControl(e.KeyChar)) return;
             string type = StyleAt(current.row, current.col).CellType;
             if (type != GridCellTypeName.TextBox) return;
@@ -354,6 +357,7 @@ namespace Syncfusion.Windows.Forms.Grid
         Drag drag;
         int down_row = -1, down_col = -1, anchor_row, anchor_col, resize_index, resize_start, resize_size, drop_row = -1, move_from, move_count;
         int tip_row = -1, tip_col = -1;
+        bool suppress_press;
 
         bool ResizeAllowed { get { return ResizeColsBehavior != GridResizeCellsBehavior.None; } }
 
