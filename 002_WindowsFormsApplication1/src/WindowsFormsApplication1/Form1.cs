@@ -113,16 +113,13 @@ namespace WindowsFormsApplication1
             }
         }
 
-        // Passes a change made in one window on to the windows that show what changed.
+        // Passes a change made in the task or phase-object window on to the staff window, which
+        // shows staff by task.
         public void update_reference(ChangedSource cs)
         {
             if (form4 != null && !form4.IsDisposed)
             {
                 form4.update_reference(cs);
-            }
-            if (form8 != null && !form8.IsDisposed)
-            {
-                form8.update_reference(cs);
             }
         }
 
