@@ -1,25 +1,29 @@
 using System;
-using System.Collections.Generic;
+using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 
 namespace WindowsFormsApplication1
 {
+    /// <summary>
+    /// The phase-objects window: hosts UserControl9, which edits the project's phase objects.
+    /// </summary>
     public class Form7 : Form
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
         private SaveWindowPosition swp;
+        private UserControl9 userControl91;
 
         public Form7(singleA SingleA_, ResourceManager rm_, Form1 form1_)
         {
             SingleA = SingleA_;
             rm = rm_;
             form1 = form1_;
+            InitializeComponent();
             this.Text = rm.GetString("menu_phaseobjects");
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
+            userControl91.set_datagridview_from_singleA(SingleA, rm, this);
         }
 
         public void update_reference(ChangedSource cs)
@@ -34,6 +38,7 @@ namespace WindowsFormsApplication1
                 e.Cancel = true;
                 Hide();
             }
+            userControl91.Save();
             if (swp != null)
             {
                 swp.Save();
@@ -44,6 +49,31 @@ namespace WindowsFormsApplication1
         {
             swp = new SaveWindowPosition(this);
             swp.Load();
+        }
+
+        private void InitializeComponent()
+        {
+            this.userControl91 = new UserControl9();
+            this.SuspendLayout();
+            // 
+            // userControl91
+            // 
+            this.userControl91.Dock = DockStyle.Fill;
+            this.userControl91.Location = new Point(0, 0);
+            this.userControl91.Name = "userControl91";
+            this.userControl91.Size = new Size(866, 280);
+            this.userControl91.TabIndex = 0;
+            // 
+            // Form7
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(866, 280);
+            this.Controls.Add(this.userControl91);
+            this.Name = "Form7";
+            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
+            this.Load += new EventHandler(this.form_Load);
+            this.ResumeLayout(false);
         }
     }
 }

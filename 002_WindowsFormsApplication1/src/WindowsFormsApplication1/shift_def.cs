@@ -281,7 +281,7 @@ namespace WindowsFormsApplication1
                         if (sn == "")
                         {
                             gridControlEx1[i, 0].BackColor = System.Drawing.Color.Red;
-                            MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("name_sb_set"));
+                            MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("name_sb_set"));
                             return false;
                         }
                         if (ss.Contains(sn))
@@ -307,7 +307,7 @@ namespace WindowsFormsApplication1
                         if (label_s == "")
                         {
                             gridControlEx1[i, 0].BackColor = System.Drawing.Color.Red;
-                            MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("label_sb_set"));
+                            MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("label_sb_set"));
                             return false;
 
                         }

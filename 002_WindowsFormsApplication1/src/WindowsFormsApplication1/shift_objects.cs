@@ -146,8 +146,8 @@ namespace WindowsFormsApplication1
 	public void set_members(singleA SingleA, List<shift_object> mem)
 	{
 	    // The active set is taken before and after the swap. The symmetric difference keeps names
-	    // found in only one of the two sets. New names left out of it are ones that were already
-	    // active, so plus_names holds only shifts that have just been added.
+	    // found in only one of the two sets. New names found in it were not active before, so
+	    // plus_names holds only shifts that have just been added.
 	    var old_names = get_active_shift_set();
 	    members = mem;
 	    var new_names = get_active_shift_set();
@@ -155,7 +155,7 @@ namespace WindowsFormsApplication1
 	    var plus_names = new SortedSet<string>();
 	    foreach (var name in new_names)
 	    {
-		if (!old_names.Contains(name))
+		if (old_names.Contains(name))
 		{
 		    plus_names.Add(name);
 		}

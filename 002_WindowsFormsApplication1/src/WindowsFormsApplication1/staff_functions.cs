@@ -294,7 +294,7 @@ namespace WindowsFormsApplication1
                 if (use && name == "")
                 {
                     gridControlEx1[i, 0].BackColor = Color.Red;
-                    MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("name_sb_set"));
+                    MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("name_sb_set"));
                     return false;
                 }
                 else if (use)
