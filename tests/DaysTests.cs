@@ -70,7 +70,7 @@ namespace Tests
         }
 
         // A new row in the day aggregate grid, as its "add row" menu makes it, enabled and named.
-        static int add_aggregate_row(GridControlEx grid, string name, params string[] days)
+        static void add_aggregate_row(GridControlEx grid, string name, params string[] days)
         {
             grid.rowaddHandler(grid, EventArgs.Empty);
             int row = grid.RowCount;
@@ -80,7 +80,6 @@ namespace Tests
             {
                 grid[row, 4 + i].CellValue = days[i];
             }
-            return row;
         }
 
         [Fact]
