@@ -81,8 +81,8 @@ namespace WindowsFormsApplication1
                 f = make();
                 f.MdiParent = this;
             }
-            f.WindowState = state == 3 ? FormWindowState.Maximized : state == 2 ? FormWindowState.Minimized : FormWindowState.Normal;
             f.Show();
+            f.WindowState = state == 3 ? FormWindowState.Maximized : state == 2 ? FormWindowState.Minimized : FormWindowState.Normal;
             f.BringToFront();
             return f;
         }
