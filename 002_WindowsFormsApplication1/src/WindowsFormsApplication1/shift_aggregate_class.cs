@@ -267,6 +267,7 @@ namespace WindowsFormsApplication1
             }
             else
             {
+                wstr += "<ShiftGroup ID=\"" + def_name + "\">\r\n";
                 foreach (string m in members)
                 {
                     if (m == "Y")
@@ -277,6 +278,7 @@ namespace WindowsFormsApplication1
                     wstr +=  m;
                     wstr +=  "</Shift>\r\n";
                 }
+                wstr += "</ShiftGroup>\r\n";
             }
             return wstr;
         }

@@ -892,7 +892,7 @@ namespace nrc2
             {
                 column_constraint cc = new column_constraint(s + "_min"+req_shift+req_skill);
                 cc.use = true;
-                string ss = "D" + DT.ToLongDateString();
+                string ss = ("D" + DT.ToLongDateString()).Replace(" ", "");
                 cc.primary_day_type = ss;
                 cc.shift_type = req_shift;
                 cc.staff_property_type = "All_Staff";
@@ -913,7 +913,7 @@ namespace nrc2
             {
                 column_constraint cc = new column_constraint(s + "_opt"+req_shift+req_skill);
                 cc.use = true;
-                string ss = "D" + DT.ToLongDateString();
+                string ss = ("D" + DT.ToLongDateString()).Replace(" ", "");
                 cc.primary_day_type = ss;
                 foreach (string s2 in SingleA.get_active_phase_defs(req_shift)) cc.shift_type = s2;
                 cc.staff_property_type = "All_Staff";

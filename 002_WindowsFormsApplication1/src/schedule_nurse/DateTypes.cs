@@ -1332,7 +1332,7 @@ namespace schedule_nurse
     public class Assign
     {
         public string shift;
-        public Date date;
+        public Date date = new Date();
         private int day = -1;
         public int weight;
         public DateTime get_datetime(WindowsFormsApplication1.singleA SingleA)
@@ -1383,8 +1383,7 @@ namespace schedule_nurse
         }
         public void set_datagridview_pattern_date_string(string s)
         {
-            // Integer text is stored as a day offset. Any other text is parsed into date, which
-            // must already exist, because no Date is created here.
+            // Integer text is stored as a day offset. Any other text is parsed into date.
             if (Gloval.TryParseToInt(s))
             {
                 this.day = Convert.ToInt32(s);
@@ -1410,8 +1409,6 @@ namespace schedule_nurse
                 result += day.ToString();
                 result += "</Day>";
             }
-            // this.date must be non-null here. Assign.make_class creates it only when a Date
-            // element is present.
             if (this.date.has_date_indication())
             {
                 result += "<Date>";

@@ -305,12 +305,12 @@ namespace schedule_nurse
                 {
                     DateTime st = new DateTime(startdate.year, startdate.month, startdate.day);
                     DateTime target_date = st.AddDays(p.start);
-                    range = "D" + target_date.ToLongDateString();
+                    range = ("D" + target_date.ToLongDateString()).Replace(" ", "");
                 }
                 else if (p.startdate.has_date_indication())
                 {
                     DateTime tmp_date = p.startdate.get_datetime();
-                    range = "D" + tmp_date.ToLongDateString();
+                    range = ("D" + tmp_date.ToLongDateString()).Replace(" ", "");
                 }
                 else if (p.startday != null && p.startday.Length >= 1)
                 {
@@ -469,12 +469,12 @@ namespace schedule_nurse
                 {
                     DateTime st = new DateTime(startdate.year, startdate.month, startdate.day);
                     DateTime target_date = st.AddDays(p.start);
-                    tmp.first_day_type = "D" + target_date.ToLongDateString();
+                    tmp.first_day_type = ("D" + target_date.ToLongDateString()).Replace(" ", "");
                 }
                 else if(p.startdate.has_date_indication())
                 {
                     DateTime tmp_date=p.startdate.get_datetime();
-                    tmp.first_day_type = "D" + tmp_date.ToLongDateString();
+                    tmp.first_day_type = ("D" + tmp_date.ToLongDateString()).Replace(" ", "");
                 }
                 else if (p.startday != null && p.startday.Length >= 1)
                 {
@@ -986,7 +986,7 @@ namespace schedule_nurse
             counter++;
             column_constraint tmp = new column_constraint(defname1);
             tmp.use = true;
-            string first = "D" + DT.ToLongDateString(); //Date,Day,Monday of each week
+            string first = ("D" + DT.ToLongDateString()).Replace(" ", ""); //Date,Day,Monday of each week
             string shift="";
             string skill;
             if (c.shift != null && c.shift.Length >= 1)

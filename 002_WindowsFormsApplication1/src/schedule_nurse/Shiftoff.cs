@@ -10,7 +10,7 @@ namespace schedule_nurse {
         public string shift_group_id; // 시프트 그룹 ID
         public string shift_type; //쉴 근무 시간표 7a, 7b, 8b 등
         public string employee; // 개인 ID
-        public Date date; // ex: Sunday, October 8, 2017
+        public Date date = new Date(); // ex: Sunday, October 8, 2017
         
         // 날짜 얻기
         public System.DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
@@ -35,7 +35,7 @@ namespace schedule_nurse {
 
         // 날짜 문자열 설정
         public void set_datagridview_day_string(string s) {
-            // Integer text sets the day offset. Other text goes to date, which must already exist.
+            // Integer text sets the day offset. Other text goes to date.
             if (Gloval.TryParseToInt(s)) {
                 day = Convert.ToInt32(s);
                 return;
@@ -54,7 +54,6 @@ namespace schedule_nurse {
                 s += day.ToString();
                 s += "</Day>";
             }
-            // date is read without a null check, so it must be set even when day is used.
             if(date.has_date_indication()) {
                 s += "<Date>";
                 s += date.make_xml_string();
