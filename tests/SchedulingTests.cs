@@ -4,38 +4,16 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using WindowsFormsApplication1;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
     public class SchedulingTests
     {
-        static T Find<T>(Control root) where T : Control
-        {
-            foreach (Control c in root.Controls)
-            {
-                if (c is T) return (T)c;
-                T t = Find<T>(c);
-                if (t != null) return t;
-            }
-            return null;
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
-                args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static scheduling_input OpenInput(Form1 f)
         {
             f.gen_scheduling_form(1);

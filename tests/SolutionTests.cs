@@ -2,34 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.XlsIO;
 using WindowsFormsApplication1;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests
 {
     public class SolutionTests
     {
-        static T Find<T>(Control root) where T : Control
-        {
-            foreach (Control c in root.Controls)
-            {
-                if (c is T) return (T)c;
-                T t = Find<T>(c);
-                if (t != null) return t;
-            }
-            return null;
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         // Stands in for a solver run: solution i puts 夜勤 on person 0, day i, and carries per-day
         // results "days" (i*100 + day, the first one marked) and per-staff results "staff" (i*100 + staff).
         static void Solve(singleA s, ResourceManager rm, int count)
@@ -73,10 +57,10 @@ namespace Tests
             GridControl g2 = Field<GridControl>(pages[0], "grid2");
             Assert.Contains("days", g2[1, 0].ChoiceList.Cast<string>());
             g2[1, 0].Text = "days";
-            typeof(solution_page).GetMethod("grid2_CurrentCellChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pages[0], new object[] { g2, EventArgs.Empty });
+            Call(pages[0], "grid2_CurrentCellChanged", g2, EventArgs.Empty);
             GridControl g1 = Field<GridControl>(pages[0], "grid1");
             g1[1, 1].Text = "staff";
-            typeof(solution_page).GetMethod("grid1_CurrentCellChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pages[0], new object[] { g1, EventArgs.Empty });
+            Call(pages[0], "grid1_CurrentCellChanged", g1, EventArgs.Empty);
 
             Assert.Equal("days", s.get_solutions().get_grid2_commands()[0].command);
             Assert.Equal("staff", s.get_solutions().get_grid1_commands()[0].command);

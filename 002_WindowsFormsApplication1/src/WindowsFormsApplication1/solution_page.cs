@@ -11,8 +11,8 @@ using Syncfusion.XlsIO;
 namespace WindowsFormsApplication1
 {
     // One solution, shown on one tab of solution_form: the result grid (data_grid as a result view),
-    // the row results on its left (grid1, one column per command) and the column results below it
-    // (grid2, one row per command). Commands are picked in the first cells; the last column/row is
+    // the row results in the column on its left (grid1, one column per command) and the column
+    // results below it (grid2, one row per command). Commands are picked in the first cells; the last column/row is
     // empty for a new one.
     public class solution_page : UserControl
     {
@@ -355,24 +355,26 @@ namespace WindowsFormsApplication1
             this.splitContainer2.SuspendLayout();
             this.SuspendLayout();
             // 
-            // splitContainer1: the top row (row results and result grid) above the column results
-            // 
-            this.splitContainer1.Dock = DockStyle.Fill;
-            this.splitContainer1.Orientation = Orientation.Horizontal;
-            this.splitContainer1.Panel1.Controls.Add(this.splitContainer2);
-            this.splitContainer1.Panel2.Controls.Add(this.grid2);
-            this.splitContainer1.Size = new Size(784, 412);
-            this.splitContainer1.Name = "splitContainer1";
-            this.splitContainer1.SplitterMoved += new SplitterEventHandler(this.splitContainer1_SplitterMoved);
-            this.splitContainer1.SizeChanged += (s, e) => set_splits();
-            // 
-            // splitContainer2: the row results left of the result grid
+            // splitContainer2: the row results in the left column, beside the result grid and the
+            // column results
             // 
             this.splitContainer2.Dock = DockStyle.Fill;
             this.splitContainer2.Panel1.Controls.Add(this.grid1);
-            this.splitContainer2.Panel2.Controls.Add(this.data_grid1);
+            this.splitContainer2.Panel2.Controls.Add(this.splitContainer1);
+            this.splitContainer2.Size = new Size(784, 412);
             this.splitContainer2.Name = "splitContainer2";
             this.splitContainer2.SplitterMoved += new SplitterEventHandler(this.splitContainer2_SplitterMoved);
+            this.splitContainer2.SizeChanged += (s, e) => set_splits();
+            // 
+            // splitContainer1: the result grid in the top row, the column results below it
+            // 
+            this.splitContainer1.Dock = DockStyle.Fill;
+            this.splitContainer1.Orientation = Orientation.Horizontal;
+            this.splitContainer1.Panel1.Controls.Add(this.data_grid1);
+            this.splitContainer1.Panel2.Controls.Add(this.grid2);
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.SplitterMoved += new SplitterEventHandler(this.splitContainer1_SplitterMoved);
+            this.splitContainer1.SizeChanged += (s, e) => set_splits();
             // 
             // grid1, grid2, data_grid1
             // 
@@ -397,7 +399,7 @@ namespace WindowsFormsApplication1
             // 
             this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.splitContainer2);
             this.Name = "solution_page";
             this.Size = new Size(784, 412);
             ((System.ComponentModel.ISupportInitialize)(this.grid1)).EndInit();
