@@ -17,8 +17,6 @@ namespace WindowsFormsApplication1
         private ResourceManager rm;
         private Form1 form1;
         private SaveWindowPosition swp;
-        // Form1.update_reference relays back to this window; the flag ends that round trip.
-        private bool updating = false;
         private IContainer components;
         private TabControl tabControl1;
         private TabPage tabPage1;
@@ -54,13 +52,7 @@ namespace WindowsFormsApplication1
         }
         public void update_reference(ChangedSource cs)
         {
-            if (updating)
-            {
-                return;
-            }
-            updating = true;
             form1.update_reference(cs);
-            updating = false;
         }
         public void close_child_windows()
         {
