@@ -141,18 +141,15 @@ namespace Tests
             s.get_solutions().set_grid1_commands(new List<command_options> { new command_options("staff", "", 40) });
 
             Assert.Empty(Dialogs.Dismiss(() => f.solution_excel_export()));
-            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            // Read back with the .xlsx package itself.
+            using (ClosedXML.Excel.XLWorkbook book = new ClosedXML.Excel.XLWorkbook(path))
             {
-                ws = new ExcelEngine().Excel.Workbooks.Open(fs).Worksheets[0];
+                ClosedXML.Excel.IXLWorksheet sheet = book.Worksheet("roster");
+                // The first staff member has 夜勤 (label 夜) on the first day of this month.
+                Assert.Equal("夜", sheet.Cell(3, 2).GetString());
+                Assert.Equal("", sheet.Cell(3, 3).GetString());
+                Assert.Equal("1", sheet.Cell(4, 2 + month).GetString());
             }
-            mr = ws.MigrantRange;
-            // The first staff member has 夜勤 (label 夜) on the first day of this month.
-            mr.ResetRowColumn(3, 2);
-            Assert.Equal("夜", mr.Value);
-            mr.ResetRowColumn(3, 3);
-            Assert.Equal("", mr.Value);
-            mr.ResetRowColumn(4, 2 + month);
-            Assert.Equal("1", mr.Value);
             f.Close();
             File.Delete(path);
         }
