@@ -180,12 +180,29 @@ namespace Tests
             g[2, 2].CellValue = "Plan";
             g[2, 3].CellValue = rm.GetString("excel_export_solrinia");
             press(ux, "button1");
-            f.get_singleA().get_excel_import_pages().export_file_path = file;
+            // A task solution over two phases a day stands in for a solver run: the first staff
+            // member does the first task in the second phase of the first day.
+            singleA s = f.get_singleA();
+            phases ph = s.get_phases();
+            ph.set_dayphase_list(new List<phase_unit> { new phase_unit("AM", "8:00", "Gray", 0), new phase_unit("PM", "16:00", "Gray", 1) });
+            s.set_phases(ph, rm);
+            task_solution ts = new task_solution();
+            ts.initialize(s, rm);
+            s.get_solutions().members_task.Clear();
+            s.get_solutions().members_task.Add(ts);
+            task_object task = s.get_task_objects().members[0];
+            ts.members[0][1] = new ShiftLevel(task.def_name);
+            s.get_excel_import_pages().export_file_path = file;
             press(ux, "button3");
 
             using (var wb = new XLWorkbook(file))
             {
                 Assert.Equal(new[] { "Plan" }, wb.Worksheets.Select(w => w.Name).ToArray());
+                IXLWorksheet ws = wb.Worksheet("Plan");
+                Assert.Equal(s.get_allday_phases_list()[1], ws.Cell(1, 3).GetDateTime());
+                Assert.Equal(s.get_active_persons_list()[0], ws.Cell(2, 1).GetString());
+                Assert.Equal(task.label, ws.Cell(2, 3).GetString());
+                Assert.Equal("", ws.Cell(2, 2).GetString());
             }
             f.Close();
         }

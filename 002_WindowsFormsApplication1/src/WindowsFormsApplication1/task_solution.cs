@@ -268,8 +268,48 @@ namespace WindowsFormsApplication1
         }
 
 
+        /// <summary>
+        /// The plain layout: the day phases across row 1, one staff member a row from row 2 with the
+        /// name in column 1, and each task's label in its colour. Empty slots and NoTaskVar stay blank.
+        /// </summary>
         public void make_excel_export_normal(excel_export_page eep, IWorksheet ws, singleA SingleA, System.Resources.ResourceManager rm)
         {
+            this.allday_phases = SingleA.get_allday_phases_list();
+            this.allstaffs = SingleA.get_active_persons_list();
+
+            IMigrantRange mr1 = ws.MigrantRange;
+            int phase_index = 0;
+            foreach (DateTime da in this.allday_phases)
+            {
+                mr1.ResetRowColumn(1, 2 + phase_index);
+                mr1.DateTime = da;
+                mr1.NumberFormat = "d";
+                mr1.CellStyle.HorizontalAlignment = ExcelHAlign.HAlignCenter;
+                ++phase_index;
+            }
+
+            int staff_index = 0;
+            foreach (string name in this.allstaffs)
+            {
+                mr1.ResetRowColumn(2 + staff_index, 1);
+                mr1.Value = name;
+                phase_index = 0;
+                foreach (DateTime date in this.allday_phases)
+                {
+                    ShiftLevel SL = this.members[staff_index][phase_index];
+                    if (SL.shift != "" && SL.shift != "NoTaskVar")
+                    {
+                        string color_label = "";
+                        string color = SingleA.get_task_objects().get_color_and_label(SL, ref color_label);
+                        mr1.ResetRowColumn(2 + staff_index, 2 + phase_index);
+                        mr1.Value = color_label;
+                        mr1.CellStyle.HorizontalAlignment = ExcelHAlign.HAlignCenter;
+                        mr1.CellStyle.Color = gloval.get_color(color);
+                    }
+                    ++phase_index;
+                }
+                ++staff_index;
+            }
         }
 
         /// <summary>
