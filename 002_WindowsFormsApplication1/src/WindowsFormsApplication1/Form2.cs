@@ -10,12 +10,11 @@ namespace WindowsFormsApplication1
     /// The days window: one tab each for the preset day sets, the user's own day sets and the day
     /// aggregates.
     /// </summary>
-    public class Form2 : Form
+    public class Form2 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private IContainer components;
         private TabControl tabControl1;
         private TabPage tabPage1;
@@ -58,24 +57,9 @@ namespace WindowsFormsApplication1
         {
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             userControl51.Save();
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         protected override void Dispose(bool disposing)
@@ -163,8 +147,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new Size(800, 560);
             this.Controls.Add(this.tabControl1);
             this.Name = "Form2";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.tabPage2.ResumeLayout(false);

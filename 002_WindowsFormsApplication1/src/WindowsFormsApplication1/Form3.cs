@@ -8,12 +8,11 @@ namespace WindowsFormsApplication1
     /// <summary>
     /// The shifts window: hosts shift_def, which edits the project's shift objects.
     /// </summary>
-    public class Form3 : Form
+    public class Form3 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private shift_def shift_def1;
 
         public Form3(singleA SingleA_, ResourceManager rm_, Form1 form1_)
@@ -35,24 +34,9 @@ namespace WindowsFormsApplication1
             SingleA.get_shift_aggregates().update_shifts(SingleA);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             shift_def1.Save();
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         private void InitializeComponent()
@@ -75,8 +59,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new Size(832, 354);
             this.Controls.Add(this.shift_def1);
             this.Name = "Form3";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.ResumeLayout(false);
         }
     }

@@ -10,12 +10,11 @@ namespace WindowsFormsApplication1
     /// The staff window: the staff list with its properties (staff) on one tab and the tasks of
     /// each staff member (UserControlEx) on the other.
     /// </summary>
-    public class Form4 : Form
+    public class Form4 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private TabControl tabControl1;
         private TabPage tabPage1;
         private TabPage tabPage2;
@@ -61,25 +60,10 @@ namespace WindowsFormsApplication1
             userControlEx1.update_reference(cs);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             staff1.Save();
             userControlEx1.Save();
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         private void InitializeComponent()
@@ -148,8 +132,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new Size(844, 464);
             this.Controls.Add(this.tabControl1);
             this.Name = "Form4";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.tabPage2.ResumeLayout(false);

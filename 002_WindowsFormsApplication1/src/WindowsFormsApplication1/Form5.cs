@@ -10,12 +10,11 @@ namespace WindowsFormsApplication1
     /// script and the two Python property files, one tab each. Set stores all four and rebuilds
     /// the soft levels, since levels named in the texts ("S03:", AddSoft(..., 3)) become levels.
     /// </summary>
-    public class Form5 : Form
+    public class Form5 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private Button button1;
         private TabControl tabControl1;
         private List<TextBox> texts = new List<TextBox>();
@@ -64,25 +63,6 @@ namespace WindowsFormsApplication1
             form1.solving_parameter_update();
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
-        }
-
         private void InitializeComponent()
         {
             this.button1 = new System.Windows.Forms.Button();
@@ -112,8 +92,6 @@ namespace WindowsFormsApplication1
             this.Controls.Add(this.tabControl1);
             this.Controls.Add(this.button1);
             this.Name = "Form5";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new System.EventHandler(this.form_Load);
             this.ResumeLayout(false);
         }
     }

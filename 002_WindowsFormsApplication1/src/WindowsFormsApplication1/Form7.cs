@@ -8,12 +8,11 @@ namespace WindowsFormsApplication1
     /// <summary>
     /// The phase-objects window: hosts UserControl9, which edits the project's phase objects.
     /// </summary>
-    public class Form7 : Form
+    public class Form7 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private UserControl9 userControl91;
 
         public Form7(singleA SingleA_, ResourceManager rm_, Form1 form1_)
@@ -31,24 +30,9 @@ namespace WindowsFormsApplication1
             form1.update_reference(cs);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             userControl91.Save();
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         private void InitializeComponent()
@@ -71,8 +55,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new Size(866, 280);
             this.Controls.Add(this.userControl91);
             this.Name = "Form7";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.ResumeLayout(false);
         }
     }

@@ -11,12 +11,11 @@ namespace WindowsFormsApplication1
     /// The tasks window: tasks, task aggregates, Excel import definitions and Excel export
     /// definitions, one tab each.
     /// </summary>
-    public class Form8 : Form
+    public class Form8 : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private IContainer components;
         private TabControl tabControl1;
         private TabPage tabPage1;
@@ -59,27 +58,12 @@ namespace WindowsFormsApplication1
             form1.close_child_windows(this);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             task_def1.Save();
             userControlEx1.Save();
             task_def2.Save();
             userControlEx2.Save();
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         protected override void Dispose(bool disposing)
@@ -148,8 +132,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new Size(866, 420);
             this.Controls.Add(this.tabControl1);
             this.Name = "Form8";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.tabPage2.ResumeLayout(false);

@@ -9,12 +9,11 @@ namespace WindowsFormsApplication1
     /// The pair constraint window: one tab per pair_constraints_group. Tab i, tm[i] and members[i]
     /// always describe the same group.
     /// </summary>
-    public class pair_force_form : Form
+    public class pair_force_form : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         public pair_constraint_page column_width_changed_page;
         TabControl tabControl1;
         List<pair_constraint_page> tm = new List<pair_constraint_page>();
@@ -111,27 +110,12 @@ namespace WindowsFormsApplication1
             }
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void save_widths()
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
             if (column_width_changed_page != null && tm.Contains(column_width_changed_page))
             {
                 column_width_changed_page.Save();
             }
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
         }
 
         void InitializeComponent()
@@ -155,8 +139,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new System.Drawing.Size(1000, 449);
             this.Controls.Add(this.tabControl1);
             this.Name = "pair_force_form";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new System.EventHandler(this.form_Load);
             this.ResumeLayout(false);
         }
     }

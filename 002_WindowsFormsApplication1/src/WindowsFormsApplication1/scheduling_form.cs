@@ -5,12 +5,11 @@ using System.Windows.Forms;
 
 namespace WindowsFormsApplication1
 {
-    public class scheduling_form : Form
+    public class scheduling_form : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private scheduling_input scheduling_input1;
 
         public scheduling_form(singleA SingleA_, ResourceManager rm_, Form1 form1_)
@@ -33,23 +32,9 @@ namespace WindowsFormsApplication1
             scheduling_input1.display_diff(His);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
+        protected override void OnLoad(EventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
+            base.OnLoad(e);
             scheduling_input1.set_default_cell_width(form1.get_default_cell_width_sch());
         }
 
@@ -71,8 +56,6 @@ namespace WindowsFormsApplication1
             this.ClientSize = new System.Drawing.Size(784, 438);
             this.Controls.Add(this.scheduling_input1);
             this.Name = "scheduling_form";
-            this.FormClosing += new FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new EventHandler(this.form_Load);
             this.ResumeLayout(false);
         }
     }

@@ -11,12 +11,11 @@ namespace WindowsFormsApplication1
     /// (use, allowed errors, total errors, weight), the named solver parameters and the comment.
     /// Nothing is stored until Set is pressed.
     /// </summary>
-    public class solve_form : Form
+    public class solve_form : tool_window
     {
         private singleA SingleA;
         private ResourceManager rm;
         private Form1 form1;
-        private SaveWindowPosition swp;
         private Button button1;
         private SplitContainer splitContainer1;
         private DataGridView dataGridView1;
@@ -117,25 +116,6 @@ namespace WindowsFormsApplication1
             sp.set_comment(textBox1.Text);
         }
 
-        private void form_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
-            if (swp != null)
-            {
-                swp.Save();
-            }
-        }
-
-        private void form_Load(object sender, EventArgs e)
-        {
-            swp = new SaveWindowPosition(this);
-            swp.Load();
-        }
-
         private void InitializeComponent()
         {
             this.button1 = new System.Windows.Forms.Button();
@@ -200,8 +180,6 @@ namespace WindowsFormsApplication1
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.button1);
             this.Name = "solve_form";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new System.EventHandler(this.form_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
