@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Column_constraint_added_on_a_tab_is_stored_and_shown_again_after_save_and_open()
+        public void Column_constraint_added_on_a_tab_is_checked_stored_and_shown_again_after_save_and_open()
         {
             Form1 f = TestApp.Start();
             f.gen_ccf(1);
@@ -59,9 +59,18 @@ namespace Tests
             g[2, 3].Text = "全日";
             g[2, 4].Text = "全スタッフ";
             g[2, 5].Text = "日勤";
-            g[2, 6].Text = S(f, "nbrofstaffs");
+            g[2, 6].Text = S(f, "nbofworkinghours");
             g[2, 7].Text = "3";
             g[2, 8].Text = "2";
+            g[2, 10].Text = "2";
+            var before = f.get_singleA().get_column_constraints().members[0].members;
+            cb.make_zebla();
+            Assert.Equal(Color.FromArgb(228, Color.Black), g[2, 10].BackColor);
+            Assert.Equal("(1)" + S(f, "no_soft_constraint"), Dialogs.Dismiss(() => cb.get_button1().PerformClick()).Single());
+            Assert.Same(before, f.get_singleA().get_column_constraints().members[0].members);
+
+            g[2, 6].Text = S(f, "nbrofstaffs");
+            g[2, 10].Text = "";
             cb.get_button1().PerformClick();
 
             column_constraint c = f.get_singleA().get_column_constraints().members[0].members[0];
@@ -164,20 +173,21 @@ namespace Tests
         }
 
         [Fact]
-        public void External_constraint_text_is_stored_and_its_soft_level_appears_in_the_solving_window()
+        public void External_constraint_text_is_stored_and_its_soft_levels_appear_in_the_solving_window()
         {
             Form1 f = TestApp.Start();
             f.gen_solve_form(1);
             f.gen_form9(1, false);
             Form5 w = window<Form5>(f);
             TabControl tc = find<TabControl>(w);
-            find<TextBox>(tc.TabPages[0]).Text = "S02: 夜勤 連続禁止\r\n";
+            find<TextBox>(tc.TabPages[0]).Text = "S02: 夜勤 連続禁止\r\nmemo: S04: night rule\r\n";
             find<Button>(w).PerformClick();
 
             solving_parameters sp = f.get_singleA().get_solving_parameters();
-            Assert.Equal("S02: 夜勤 連続禁止\n", sp.external_constraint);
+            Assert.Equal("S02: 夜勤 連続禁止\nmemo: S04: night rule\n", sp.external_constraint);
             DataGridView levels = (DataGridView)window<solve_form>(f).Controls.Find("dataGridView1", true)[0];
             Assert.Contains(levels.Rows.Cast<DataGridViewRow>(), x => Convert.ToInt32(x.Cells[0].Value) == 2 && (string)x.Cells[1].Value == "ext");
+            Assert.Contains(levels.Rows.Cast<DataGridViewRow>(), x => Convert.ToInt32(x.Cells[0].Value) == 4 && (string)x.Cells[1].Value == "ext");
             f.Close();
         }
 

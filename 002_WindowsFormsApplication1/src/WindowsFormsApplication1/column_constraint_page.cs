@@ -286,7 +286,7 @@ namespace WindowsFormsApplication1{
                             else if(1 == type || 3 == type || 4 == type){
                                 string max = constraint_base1.get_grid()[i,phase_mode ? 8 : 7].Text.RemoveWhitespace();
                                 string min= constraint_base1.get_grid()[i,phase_mode ? 9 : 8].Text.RemoveWhitespace();
-                                string level =  constraint_base1.get_grid()[i,9].Text.RemoveWhitespace();
+                                string level =  constraint_base1.get_grid()[i,cstart + 4].Text.RemoveWhitespace();
                                 {
                                     // The soft max-min rule needs both bounds; types 1 and 3 need
                                     // at least one.
@@ -302,8 +302,8 @@ namespace WindowsFormsApplication1{
                                         System.Windows.Forms.MessageBox.Show("("+(i-1).ToString()+")"+rm.GetString("atleastmaxmin"));
                                         return false;
                                     }
-                                    // Column 9 is fixed here; in shift mode that is cstart+3, the
-                                    // soft level max column. Type 3 cannot occur in phase mode,
+                                    // The soft level column, the one make_zebla darkens for working
+                                    // hours. Type 3 cannot occur in phase mode,
                                     // because make_constraint_type_collection leaves working hours
                                     // out there and the kind check above already rejects it.
                                     if( !(level == "") && (this.get_constraint_type_as_int(i) == 3 ) ){

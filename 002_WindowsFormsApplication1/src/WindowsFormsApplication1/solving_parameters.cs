@@ -226,7 +226,8 @@ namespace WindowsFormsApplication1
             {
                 if (re.IsMatch(s) || re2.IsMatch(s) || re3.IsMatch(s) || re4.IsMatch(s) || re5.IsMatch(s))
                 {
-                    int pos = s.IndexOf(":");
+                    var tag = System.Text.RegularExpressions.Regex.Match(s, "(S|s|soft|Soft|SOFT)0[1-7]:");
+                    int pos = tag.Index + tag.Length - 1;       // the tag's colon, not the line's first one
                     int pos2 = s.IndexOf("//");
                     // A "//" before the colon means the tag sits in a comment, so the line is
                     // skipped.
@@ -249,8 +250,6 @@ namespace WindowsFormsApplication1
                         string s2 = s.Substring((int)pos3, (int)(pos - pos3));     // 最大２文字で：の直前まで
                         string s3 = re_remove_other_than_number.Replace(s2, "");      //数字以外はとる
 
-                        // The colon used is the first one on the line; if it is not the tag's
-                        // colon the two characters may hold no digit 1 to 7 and int.Parse throws.
                         int i = int.Parse(s3);
                         count.Add(i);
                     }
