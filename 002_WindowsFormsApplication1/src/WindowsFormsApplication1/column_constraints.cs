@@ -896,7 +896,7 @@ namespace WindowsFormsApplication1
      public column_constraints_group insert_column_page(int page,ResourceManager rm,bool phase_mode_=false)
          {
             
-            column_constraints_group c1 = new column_constraints_group(get_group_name(rm,page),phase_mode_);
+            column_constraints_group c1 = new column_constraints_group(get_group_name(rm,page,phase_mode_),phase_mode_);
             c1.initialize(rm);
             members.Insert(page,c1);
             return c1;
