@@ -958,6 +958,7 @@ namespace WindowsFormsApplication1
 
             constraint_base1.rowaddHandler += row_add;
             constraint_base1.columninsertHandler += column_insert;
+            constraint_base1.columndeleteHandler += column_delete;
 
             constraint_base1.get_grid().CurrentCellShowingDropDown += gridControl1_CurrentCellShowingDropDown;
             constraint_base1.get_grid().CurrentCellCloseDropDown += gridControl1_CurrentCellCloseDropDown;
