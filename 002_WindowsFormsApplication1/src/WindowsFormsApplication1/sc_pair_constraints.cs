@@ -91,7 +91,7 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// Makes sure each soft level used by an active rule has a "column" entry with value 3. An
+        /// Makes sure each soft level used by an active rule has a "pair" entry with value 3. An
         /// entry that already exists is kept, so several rules on one level share it.
         /// </summary>
         public void get_solving_parameters(Dictionary<int, Dictionary<string, sw_int>> map)
@@ -102,15 +102,15 @@ namespace WindowsFormsApplication1
 
             if (map.ContainsKey(soft_constraint_level))
             {
-                if (!map[soft_constraint_level].ContainsKey("column"))
+                if (!map[soft_constraint_level].ContainsKey("pair"))
                 {
-                    map[soft_constraint_level]["column"] = new sw_int() { value = 3 };
+                    map[soft_constraint_level]["pair"] = new sw_int() { value = 3 };
                 }
             }
             else
             {
                 map[soft_constraint_level] = new Dictionary<string, sw_int>();
-                map[soft_constraint_level]["column"] = new sw_int() { value = 3 };
+                map[soft_constraint_level]["pair"] = new sw_int() { value = 3 };
             }
         }
 
