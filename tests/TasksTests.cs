@@ -106,12 +106,13 @@ namespace Tests
             f.Close();
         }
 
-        // Enables the default task-definition import (sheet "Sheet1") and imports the file.
-        static List<string> import(Form1 f, string file)
+        // Enables the default import page (sheet "Sheet1"), of the given type, and imports the file.
+        static List<string> import(Form1 f, string file, string type = "task_def")
         {
             task_def td = open_tab<task_def>(f, "task_def2");
             GridControlEx g = field<GridControlEx>(td, "gridControlEx1");
             g[2, 1].CellValue = "True";
+            g[2, 3].CellValue = f.get_resource_manager().GetString(type);
             press(td, "button1");
             f.get_singleA().get_excel_import_pages().import_file_path = file;
             return Dialogs.Dismiss(() => press(td, "button3"));
@@ -140,6 +141,44 @@ namespace Tests
             Assert.Equal("#FFC000", to.get_task_object("Packing").color);
             Assert.Equal("Pk", to.get_task_object("Packing").label);
             Assert.Equal("Loa", to.get_task_object("Loading").label);
+
+            // The tasks window shows the imported tasks: Set on its task tab keeps them, and the
+            // aggregate tab offers them.
+            task_def td = open_tab<task_def>(f, "task_def1");
+            GridControlEx g = field<GridControlEx>(td, "gridControlEx1");
+            Assert.Equal("Packing", g[2, 2].Text);
+            press(td, "button1");
+            Assert.Equal(new List<string> { "Packing", "Loading", "NoTaskVar" }, to.members.Select(m => m.def_name).ToList());
+            int rows = g.RowCount;
+            g.rowaddHandler(g, EventArgs.Empty);
+            Assert.Equal(rows + 1, g.RowCount);
+            UserControlEx ux = open_tab<UserControlEx>(f, "userControlEx1");
+            Assert.Contains("Packing", field<GridControlEx>(ux, "gridControlEx1")[7, 6].ChoiceList.Cast<string>());
+            f.Close();
+        }
+
+        [Fact]
+        public void Excel_import_of_staff_tasks_stops_at_a_task_without_label()
+        {
+            string file = temp("staff_tasks.xlsx");
+            Form1 f = TestApp.Start();
+            staff_property sp = f.get_singleA().get_staff_properties().members.First(m => m.use);
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Sheet1");
+                ws.Cell(1, 2).Value = "Pk";
+                ws.Cell(2, 1).Value = "氏名";
+                ws.Cell(2, 2).Value = "Packing";
+                ws.Cell(2, 3).Value = "Loading";
+                ws.Cell(3, 1).Value = sp.def_name;
+                ws.Cell(3, 2).Value = "x";
+                ws.Cell(3, 3).Value = "x";
+                wb.SaveAs(file);
+            }
+            List<string> before = sp.tasks.ToList();
+
+            Assert.EndsWith("C1 label should be defined.\n", Assert.Single(import(f, file, "stafftaskproperty")));
+            Assert.Equal(before, sp.tasks.ToList());
             f.Close();
         }
 

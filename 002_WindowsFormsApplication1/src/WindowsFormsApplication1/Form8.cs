@@ -38,11 +38,17 @@ namespace WindowsFormsApplication1
             tabPage2.Text = rm.GetString("tab_taskaggregates");
             tabPage3.Text = rm.GetString("tab_excel_import");
             tabPage4.Text = rm.GetString("excel_export");
-            // The task grid first: the aggregate grid takes its choices from it.
-            task_def1.set_datagridview_from_singleA(SingleA, rm, this);
-            userControlEx1.set_datagridview_from_singleA(SingleA, rm, this);
+            draw_tasks();
             task_def2.set_datagridview_from_singleA(SingleA, rm, this, true);
             userControlEx2.set_datagridview_from_singleA(SingleA, rm, this, form1, true);
+        }
+
+        // Draws the project's tasks and task aggregates, also after an import has replaced them.
+        // The task grid first: the aggregate grid takes its choices from it.
+        public void draw_tasks()
+        {
+            task_def1.set_datagridview_from_singleA(SingleA, rm, this);
+            userControlEx1.set_datagridview_from_singleA(SingleA, rm, this);
         }
 
         public List<string> get_active_task_defs()

@@ -433,9 +433,9 @@ namespace WindowsFormsApplication1
             SingleA = SingleA_;
             form8 = form8_;
             gridControlEx1.set_rm(rm);
-            gridControlEx1.rowinsertHandler += new EventHandler(row_insert);
-            gridControlEx1.rowaddHandler += new EventHandler(row_add);
-            gridControlEx1.columninsertHandler += new EventHandler(column_insert);
+            gridControlEx1.rowinsertHandler = new EventHandler(row_insert);
+            gridControlEx1.rowaddHandler = new EventHandler(row_add);
+            gridControlEx1.columninsertHandler = new EventHandler(column_insert);
 
             task_aggregates task_aggregates = SingleA.get_task_aggregates();
             phase_options = task_aggregates.get_members_max();

@@ -2607,7 +2607,7 @@ namespace WindowsFormsApplication1 {
                                 SingleA.add_task_variable(key, key2, key1, enable);
                             }
                             else {
-                                Exception ds = new Exception(mr.Address.ToString() + " label should be defined.\n");
+                                throw (new Exception(mr.Address.ToString() + " label should be defined.\n"));
                             }
                             dic[key] = new SortedSet<string>();
                         }

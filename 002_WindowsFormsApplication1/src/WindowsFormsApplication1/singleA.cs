@@ -1487,12 +1487,13 @@ namespace WindowsFormsApplication1
         }
         /// <summary>
         /// Child windows are closed before the import replaces project data, so they are not left
-        /// showing the old contents.
+        /// showing the old contents; the tasks window itself draws its tasks again after it.
         /// </summary>
         public void make_import(Form8 f8, ResourceManager rm)
         {
             f8.close_child_windows();
             EIP.make_import(this, rm);
+            f8.draw_tasks();
 
         }
 

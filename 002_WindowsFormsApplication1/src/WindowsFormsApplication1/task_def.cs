@@ -448,10 +448,10 @@ namespace WindowsFormsApplication1
             
             gridControlEx1.set_rm(rm);
             gridControlEx1.columndeleteHandler = column_delete;
-            gridControlEx1.rowinsertHandler += row_insert;
-            gridControlEx1.rowaddHandler += row_add;
-            gridControlEx1.columninsertHandler += column_insert;
-            gridControlEx1.make_zebla_Handler += make_zebla_handler;
+            gridControlEx1.rowinsertHandler = row_insert;
+            gridControlEx1.rowaddHandler = row_add;
+            gridControlEx1.columninsertHandler = column_insert;
+            gridControlEx1.make_zebla_Handler = make_zebla_handler;
 
 
             checkBox3.Text = rm.GetString("useanothernamesasphasedtasklabel");
