@@ -612,7 +612,7 @@ namespace WindowsFormsApplication1
                         {
                             // Marks the failing row header red and stops at the first error.
                             gridControlEx1[i, 0].BackColor = Color.Red;
-                            System.Windows.Forms.MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("name_sb_set"));
+                            System.Windows.Forms.MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("name_sb_set"));
                             return false;
                         }
                         if (scehdule_index_list.Contains(tmp))
@@ -629,7 +629,7 @@ namespace WindowsFormsApplication1
                         if (tmp == "")
                         {
                             gridControlEx1[i, 0].BackColor = Color.Red;
-                            System.Windows.Forms.MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("label_sb_set"));
+                            System.Windows.Forms.MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("label_sb_set"));
                             return false;
                         }
                     }
