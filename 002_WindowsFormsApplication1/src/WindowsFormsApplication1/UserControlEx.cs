@@ -323,7 +323,7 @@ namespace WindowsFormsApplication1
             if (!excel_import)
             {
                 gridControlEx1.Cols.InsertRange(index, 1);
-                phase_options = gridControlEx1.ColCount - 6;
+                phase_options = gridControlEx1.ColCount - 5;
 
                 var select_def_cell = make_task_primitive_options(rm);
                 gridControlEx1[1, index].Text = ((index - 6 + 1)).ToString();
