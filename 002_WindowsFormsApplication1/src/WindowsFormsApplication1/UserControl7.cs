@@ -71,7 +71,7 @@ namespace WindowsFormsApplication1
 
 		private void gridControl1_CellClick(object sender, GridCellClickEventArgs e)
 		{
-			string title = gridControlEx1[e.RowIndex, e.ColIndex].Text;
+			string title = gridControlEx1[e.RowIndex, 2].Text;
 			year_calendar1.Visible = true;
 			int index = e.RowIndex - 1;
 			// Row 0 is the header and has no list entry.
