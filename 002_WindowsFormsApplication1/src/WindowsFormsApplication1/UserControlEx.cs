@@ -323,7 +323,7 @@ namespace WindowsFormsApplication1
             if (!excel_import)
             {
                 gridControlEx1.Cols.InsertRange(index, 1);
-                phase_options = gridControlEx1.ColCount - 6;
+                phase_options = gridControlEx1.ColCount - 5;
 
                 var select_def_cell = make_task_primitive_options(rm);
                 gridControlEx1[1, index].Text = ((index - 6 + 1)).ToString();
@@ -433,9 +433,9 @@ namespace WindowsFormsApplication1
             SingleA = SingleA_;
             form8 = form8_;
             gridControlEx1.set_rm(rm);
-            gridControlEx1.rowinsertHandler += new EventHandler(row_insert);
-            gridControlEx1.rowaddHandler += new EventHandler(row_add);
-            gridControlEx1.columninsertHandler += new EventHandler(column_insert);
+            gridControlEx1.rowinsertHandler = new EventHandler(row_insert);
+            gridControlEx1.rowaddHandler = new EventHandler(row_add);
+            gridControlEx1.columninsertHandler = new EventHandler(column_insert);
 
             task_aggregates task_aggregates = SingleA.get_task_aggregates();
             phase_options = task_aggregates.get_members_max();

@@ -448,10 +448,10 @@ namespace WindowsFormsApplication1
             
             gridControlEx1.set_rm(rm);
             gridControlEx1.columndeleteHandler = column_delete;
-            gridControlEx1.rowinsertHandler += row_insert;
-            gridControlEx1.rowaddHandler += row_add;
-            gridControlEx1.columninsertHandler += column_insert;
-            gridControlEx1.make_zebla_Handler += make_zebla_handler;
+            gridControlEx1.rowinsertHandler = row_insert;
+            gridControlEx1.rowaddHandler = row_add;
+            gridControlEx1.columninsertHandler = column_insert;
+            gridControlEx1.make_zebla_Handler = make_zebla_handler;
 
 
             checkBox3.Text = rm.GetString("useanothernamesasphasedtasklabel");
@@ -612,7 +612,7 @@ namespace WindowsFormsApplication1
                         {
                             // Marks the failing row header red and stops at the first error.
                             gridControlEx1[i, 0].BackColor = Color.Red;
-                            System.Windows.Forms.MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("name_sb_set"));
+                            System.Windows.Forms.MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("name_sb_set"));
                             return false;
                         }
                         if (scehdule_index_list.Contains(tmp))
@@ -629,7 +629,7 @@ namespace WindowsFormsApplication1
                         if (tmp == "")
                         {
                             gridControlEx1[i, 0].BackColor = Color.Red;
-                            System.Windows.Forms.MessageBox.Show("(" + (i + 1).ToString() + ")" + rm.GetString("label_sb_set"));
+                            System.Windows.Forms.MessageBox.Show("(" + (i - 1).ToString() + ")" + rm.GetString("label_sb_set"));
                             return false;
                         }
                     }
