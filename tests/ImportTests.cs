@@ -173,10 +173,10 @@ namespace Tests
         {
             write("nrc/n003w1/Sc-n003w1.txt", "SCENARIO = n003w1\nWEEKS = 1\n\nSKILLS = 1\nNurse\n\nSHIFT_TYPES = 2\nEarly (1,5)\nLate (2,5)\n\n"
                 + "FORBIDDEN_SHIFT_TYPES_SUCCESSIONS\nEarly 0\nLate 1 Early\n\nCONTRACTS = 1\nFullTime (3,5) (2,5) (1,3) 1 1\n\n"
-                + "NURSES = 3\nN0 FullTime 1 Nurse\nN1 FullTime 1 Nurse\nN2 FullTime 1 Nurse\n");
-            write("nrc/n003w1/H0-n003w1-0.txt", "HISTORY\n0 n003w1\n\nNURSE_HISTORY\nN0 0 0 None 0 0 2\nN1 0 0 Early 2 2 0\nN2 0 0 Late 1 3 0\n");
+                + "NURSES = 3\nAN1 FullTime 1 Nurse\nN1 FullTime 1 Nurse\nN2 FullTime 1 Nurse\n");
+            write("nrc/n003w1/H0-n003w1-0.txt", "HISTORY\n0 n003w1\n\nNURSE_HISTORY\nAN1 0 0 None 0 0 2\nN1 0 0 Early 2 2 0\nN2 0 0 Late 1 3 0\n");
             write("nrc/n003w1/WD-n003w1-0.txt", "WEEK_DATA\nn003w1\n\nREQUIREMENTS\nEarly Nurse (1,1) (1,1) (1,1) (1,1) (1,1) (0,1) (0,1)\n"
-                + "Late Nurse (1,1) (1,1) (1,1) (1,1) (1,1) (0,1) (0,1)\n\nSHIFT_OFF_REQUESTS = 2\nN0 Any Mon\nN1 Late Fri\n");
+                + "Late Nurse (1,1) (1,1) (1,1) (1,1) (1,1) (0,1) (0,1)\n\nSHIFT_OFF_REQUESTS = 2\nAN1 Any Mon\nN1 Late Fri\n");
             string run = write("nrc/runs/n003w1/run.txt", "java -jar validator.jar --sce n003w1/Sc-n003w1.txt --his n003w1/H0-n003w1-0.txt "
                 + "--weeks n003w1/WD-n003w1-0.txt --sols runs/n003w1/Sol-n003w1-0-0.txt\n");
             Form1 f = TestApp.Start();
@@ -184,7 +184,7 @@ namespace Tests
             Assert.Empty(Dialogs.Dismiss(() => ok = f.import_nrc2(run)));
             Assert.True(ok);
             singleA s = f.get_singleA();
-            Assert.Equal(new[] { "N0", "N1", "N2" }, s.get_active_persons_list());
+            Assert.Equal(new[] { "AN1", "N1", "N2" }, s.get_active_persons_list());
             Assert.Equal(new[] { "Early", "Late", "Y" }, s.get_active_shift_list());
             assert_days_known(s, f);
 
@@ -198,7 +198,8 @@ namespace Tests
             Assert.Equal(14, c.Count);   // 5 weekday minimums and 2 weekend optimums per shift
             int monday = s.get_alldays_list().IndexOf(new DateTime(2018, 6, 4));
             Assert.Equal(2, c.Count(x => x.soft_constraint_level == 0 && s.get_property_days(x.primary_day_type).SetEquals(new[] { monday })));
-            Assert.Equal("Y", s.get_schedules().members[0][monday].shift);   // N0 Any Mon
+            Assert.Equal("Y", s.get_schedules().members[0][monday].shift);   // AN1 Any Mon
+            Assert.Equal("", s.get_schedules().members[1][monday].shift);    // not N1's as well
             f.Close();
         }
 
@@ -227,9 +228,30 @@ namespace Tests
         }
 
         [Fact]
-        public void Importing_a_file_that_is_no_such_document_keeps_the_open_project_with_a_message()
+        public void A_new_projects_export_imports_back_with_its_staff_shifts_and_days()
         {
             Form1 f = TestApp.Start();
+            f.new_project();
+            singleA a = f.get_singleA();
+            string path = Path.Combine(Path.GetTempPath(), "import_tests", "new.xml");
+            Assert.True(f.export_xml(path));
+            bool ok = false;
+            Assert.Empty(Dialogs.Dismiss(() => ok = f.import_xml(path)));
+            Assert.True(ok);
+            singleA b = f.get_singleA();
+            Assert.Equal(a.get_active_persons_list().Select(x => x.Replace("スタッフ名", "Staff_")), b.get_active_persons_list());
+            Assert.Equal(read(File.ReadAllText(path)).shift_types.array.Select(x => x.get_label()).Concat(new[] { "Y" }), b.get_active_shift_list());
+            Assert.Equal(a.get_active_shift_list().Count + 1, b.get_active_shift_list().Count);
+            Assert.Equal(a.get_alldays_list().Take(a.get_active_days()), b.get_alldays_list().Take(b.get_active_days()));
+            f.Close();
+        }
+
+        [Fact]
+        public void A_file_that_cannot_be_imported_or_exported_keeps_the_open_project_with_a_message()
+        {
+            Form1 f = TestApp.Start();
+            // Shifts of unequal length make the workload a work-hours rule, which the export does not write.
+            Dialogs.Dismiss(() => f.import_xml(write("hours.xml", Tiny.Replace("07:00:00</EndTime><Duration>480", "07:00:00</EndTime><Duration>600"))));
             singleA before = f.get_singleA();
             string file = write("notes.txt", "just some text\n");
             bool ok = true;
@@ -237,6 +259,11 @@ namespace Tests
             Assert.False(ok);
             Assert.Single(Dialogs.Dismiss(() => ok = f.import_nrc2(file)));
             Assert.False(ok);
+            string export = Path.Combine(Path.GetTempPath(), "import_tests", "hours_export.xml");
+            File.Delete(export);
+            Assert.Single(Dialogs.Dismiss(() => ok = f.export_xml(export)));
+            Assert.False(ok);
+            Assert.False(File.Exists(export));
             Assert.Same(before, f.get_singleA());
             f.Close();
         }

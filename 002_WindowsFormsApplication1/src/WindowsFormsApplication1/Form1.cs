@@ -280,10 +280,19 @@ namespace WindowsFormsApplication1
             return true;
         }
 
-        // Writes the open project as a SchedulingPeriod document.
-        public void export_xml(string file)
+        // Writes the open project as a SchedulingPeriod document; a project it cannot write stays open.
+        public bool export_xml(string file)
         {
-            File.WriteAllText(file, SingleA.draw_xml(), Encoding.UTF8);
+            try
+            {
+                File.WriteAllText(file, SingleA.draw_xml(), Encoding.UTF8);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+                return false;
+            }
+            return true;
         }
 
         private string ask_file(FileDialog d, string filter)

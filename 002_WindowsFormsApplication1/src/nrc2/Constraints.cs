@@ -453,9 +453,8 @@ namespace nrc2
                 {
                     foreach (string person in persons)
                     {
-                        // Matched by suffix, so a name that ends with another nurse's name would
-                        // match both.
-                        if (!key.EndsWith(person)) continue;
+                        // The key is the three-letter day and the nurse's name; only that nurse matches.
+                        if (key.Substring(3) != person) continue;
                         int day = get_day_fm_string(key, week);
                         System.DateTime dt = sdate + new TimeSpan(day, 0, 0, 0);
                         ShiftLevel sl = new ShiftLevel();

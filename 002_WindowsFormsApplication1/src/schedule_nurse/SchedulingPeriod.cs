@@ -840,9 +840,10 @@ namespace schedule_nurse
                         List<ShiftLevel> pattern=new List<ShiftLevel>();
                         List<bool> inv_pattern=new List<bool>();
                         ShiftLevel sl = new ShiftLevel();
-                        sl.shift = shift;
+                        // "$" (any working shift) is not-Y and "-" is Y, as in draw_row_constraint.
+                        sl.shift = shift == "$" || shift == "-" ? "Y" : shift;
                         pattern.Add(sl);
-                        inv_pattern.Add(false);
+                        inv_pattern.Add(shift == "$");
                         tmp.pattern = pattern;
                         tmp.inv_pattern = inv_pattern;
                         tmp_list.Add(tmp);
@@ -1548,7 +1549,7 @@ namespace schedule_nurse
             foreach (Employee e in employees.array)
             {
                 Contract c = get_contract(e.contract_id);
-                if (c.shift_set.Count > 0)
+                if (c != null && c.shift_set.Count > 0)
                 {
                     shift_active = c.shift_set;
                 }
