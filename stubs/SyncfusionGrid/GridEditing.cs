@@ -113,6 +113,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 editing = true;
                 drop_picked = false;
                 drop_down.Show(this, new Point(b.X, b.Bottom));
+                drop_list.Location = Point.Empty;       // Mono's host leaves the list below the drop-down's top
                 drop_list.Focus();
                 if (!drop_is_color) CurrentCellShowedDropDown?.Invoke(this, EventArgs.Empty);
                 return true;
