@@ -117,7 +117,7 @@ namespace Syncfusion.Windows.Forms.Grid
             int r, g, b;
             if (parts.Length == 3 && int.TryParse(parts[0], out r) && int.TryParse(parts[1], out g) && int.TryParse(parts[2], out b))
                 return Color.FromArgb(r & 255, g & 255, b & 255);
-            return Color.FromName(t);
+            return t.StartsWith("#") ? ColorTranslator.FromHtml(t) : Color.FromName(t);
         }
 
         static Rectangle Place(Rectangle b, Size s, GridStyleInfo st)
