@@ -209,6 +209,9 @@ namespace Syncfusion.Windows.Forms.Grid
             }
             var g = e.Graphics;
             var state = g.Save();
+            // Mono sizes and places printed text right only in points; a hundredth of an inch is 0.72 of them.
+            g.PageUnit = GraphicsUnit.Point;
+            g.ScaleTransform(0.72f, 0.72f);
             g.TranslateTransform(m.X, m.Y);
             g.ScaleTransform(scale, scale);
             grid.PaintCells(g, page, cols, false);
