@@ -668,7 +668,10 @@ namespace WindowsFormsApplication1
             {
                 for (int k = ss.Top; k <= ss.Bottom; k++)
                 {
-                    delete_rows.Add(k);
+                    if (k > 1)
+                    {
+                        delete_rows.Add(k);
+                    }
                 }
             }
             // Rows are removed from the highest index down, so earlier removals do not shift the
