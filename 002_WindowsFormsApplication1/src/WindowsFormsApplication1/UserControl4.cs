@@ -201,6 +201,9 @@ namespace WindowsFormsApplication1 {
             if(e.RowIndex < 0) {
                 return;
             }
+            if(dataGridView1[e.ColumnIndex, e.RowIndex].Value == null) {
+                return;
+            }
             string searched_def_name = dataGridView1[e.ColumnIndex, e.RowIndex].Value.ToString();
 
             // Reads the range again from SingleA, which replaces the values update_date_objects
