@@ -313,11 +313,11 @@ namespace WindowsFormsApplication1
                 //value
                 if (constraint_type == 1)
                 {
-                    // Only one bound is written for each day. When both limits are positive, only
-                    // Min is written and the maximum does not reach the XML.
+                    // When both limits are positive, both Min and Max are written for each day.
                     if (min_value > 0 && max_value > 0)
                     {
                         s += draw_min(SingleA);
+                        s += draw_max(SingleA);
                     }
 
                     else if (min_value <= 0 && max_value > 0)
@@ -814,7 +814,7 @@ namespace WindowsFormsApplication1
             {
                 dic[def_name] = new List<string2>();
             }
-            dic[def_name].Add(new string2(def_name, this.primary_day_type));
+            dic[def_name].Add(new string2(group_name + ".", this.primary_day_type));
 
         }
         /// <summary>
