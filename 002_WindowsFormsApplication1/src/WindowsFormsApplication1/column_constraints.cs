@@ -581,9 +581,9 @@ namespace WindowsFormsApplication1
           s += target_group_name;
           s += "\">\r\n";
 
-          // get_person_no returns -1 for an unnamed group or the "All" group, so the weekend limit
+          // An unnamed or "All" target group gives -1, so the weekend limit
           // block is written only for named staff groups.
-          int person = get_person_no(SingleA,false);
+          int person = (target_group_name == "" || target_group_name == "All") ? -1 : SingleA.get_staff_properties().get_persons_no(target_group_name,false);
           if(person >= 0)
           {
               int max_weekends = get_max_weeks(SingleA,person);
