@@ -348,6 +348,7 @@ namespace WindowsFormsApplication1
             {
                 for (int i = item.Top; i <= item.Bottom; i++)
                 {
+                    if (i <= 1) continue;
                     delete_list.Add(i);
                 }
             }
@@ -470,7 +471,7 @@ namespace WindowsFormsApplication1
                 }
                 else
                 {
-                    if (s.Length != 0 || empty == s.Length - 1)
+                    if (s.Length != 0 || empty == lines.Length - 1 || row_s > gridControl1.RowCount)
                     {
                         break;
                     }
