@@ -1584,7 +1584,7 @@ namespace WindowsFormsApplication1
 			for( int ii=row_min; ii<= this.gridControl1.RowCount+1; ii++ ) {
 				for( int ji=0; ji<= this.gridControl1.ColCount; ji++ ) {
 					if ( ji < day_offset || ii < person_offset ) {
-						if ( this.gridControl1[ii,ji].Text == person_name ) {
+						if ( trim( this.gridControl1[ii,ji].Text ) == person_name ) {
 							return ii ;
 						}
 					}
@@ -1740,7 +1740,7 @@ namespace WindowsFormsApplication1
 		/// </summary>
 		private bool write_grid_data( singleA SingleAA, Syncfusion.XlsIO.IWorksheet ws, List<string> for_blanks, bool monochrome_color, 
 		                             bool mark_scheduled_input, int p, int d, int grid_row, int grid_col ) {
-			if ( d > this.gridControl1.ColCount ) {
+			if ( grid_col > this.gridControl1.ColCount ) {
 				return false ;
 			}
 			if ( grid_col - day_offset < 0 ) {
