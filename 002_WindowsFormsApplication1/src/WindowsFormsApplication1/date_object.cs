@@ -43,7 +43,7 @@ namespace WindowsFormsApplication1
 	    predefined = predefined_;
 	}
 	/// <summary>
-	/// Copies the dates into a new list, but name is not set here and stays null.
+	/// Copies the dates into a new list and copies name and val.
 	/// </summary>
 	public date_object(date_object Do)
 	{
@@ -52,6 +52,8 @@ namespace WindowsFormsApplication1
 	    {
 		dates.Add(dt);
 	    }
+	    name = Do.name;
+	    val = Do.val;
 	    def_name = Do.def_name;
 	    use = Do.use;
 	    predefined = Do.predefined;
