@@ -74,7 +74,7 @@ namespace WindowsFormsApplication1
 		to += counts;
 		foreach (date_object s in list)
 		{
-		    members.Insert(get_not_predefined_index(to), s);
+		    members.Insert(get_not_predefined_index(to - 1) + 1, s);
 		}
 		for (int i = 0; i < counts; i++)
 		{
