@@ -386,8 +386,8 @@ namespace WindowsFormsApplication1 {
             so.auto_schedule = true;
             // work_hours is 16 per covered phase here and in the other layouts: one phase gives
             // 16, two give 32, three give 48, four give 64.
-            so.work_hours = 32; // 計算用　実際の時間ではない。
-            so.num_cnt = 2;
+            so.work_hours = 16; // 計算用　実際の時間ではない。
+            so.num_cnt = 1;
             members.Add(so);
             make_phase_class(so, SingleA, 0, 0);
 
