@@ -136,6 +136,7 @@ namespace WindowsFormsApplication1
             {
                 foreach (string s in members)
                 {
+                    if (s == "") continue;
                     SortedSet<string> tmp = SingleA.get_property_persons_list(s);//nullかも
                     if (tmp != null)
                     {
@@ -180,6 +181,7 @@ namespace WindowsFormsApplication1
                 SortedSet<string> tmp_or = new SortedSet<string>();
                 foreach (string s in members)
                 {
+                    if (s == "") continue;
                     SortedSet<string> tmp = SingleA.get_property_persons_list(s);//nullかも
                     if (tmp != null)
                     {
