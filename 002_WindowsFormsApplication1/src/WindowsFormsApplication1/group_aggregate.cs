@@ -56,7 +56,7 @@ namespace WindowsFormsApplication1
             {
                 if (group_name == "") continue;
                 tmp += "<Skill>";
-                tmp += group_name;
+                tmp += System.Security.SecurityElement.Escape(group_name);
                 tmp += "</Skill>\r\n";
             }
             tmp += " </SkillGroup >\r\n";

@@ -82,10 +82,10 @@ namespace WindowsFormsApplication1
             foreach (string name_tmp in members)
             {
                 tmp += "<Skill ID=\"";
-                tmp += name_tmp;
+                tmp += System.Security.SecurityElement.Escape(name_tmp);
                 tmp += "\">";
                 tmp += "<Label>";
-                tmp += name_tmp;
+                tmp += System.Security.SecurityElement.Escape(name_tmp);
                 tmp += "</Label>";
                 tmp += "</Skill>\r\n";
             }

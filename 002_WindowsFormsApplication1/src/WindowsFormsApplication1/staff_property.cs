@@ -238,7 +238,7 @@ namespace WindowsFormsApplication1
                     var v = properties[key];
                     if (v == "") continue;
                     tmp += "<Skill>";
-                    tmp += v;
+                    tmp += System.Security.SecurityElement.Escape(v);
                     tmp += "</Skill>\r\n";
                 }
                 tmp += "</Skills>\r\n";
