@@ -59,8 +59,11 @@ namespace WindowsFormsApplication1
                 }
             }
             num_cnt_ += this.num_cnt;
-            // work_hours defaults to -1, so an unset pattern lowers the total by one.
-            work_hours_ += this.work_hours;
+            // work_hours defaults to -1, meaning unset; an unset pattern adds no hours.
+            if (this.work_hours >= 0)
+            {
+                work_hours_ += this.work_hours;
+            }
             return true;
         }
 
