@@ -207,15 +207,15 @@ namespace WindowsFormsApplication1
 	}
 	public override void initialize(singleA SingleA, ResourceManager rm)
 	{
-	    // All three defaults share this one list instance, so a change made through one member's
-	    // list shows in the others.
+	    // Each default gets its own copy of this list, so a change made through one member's
+	    // list stays with that member.
 	    var list = new List<string>(); 
 	    members.Add(new phase_object(true, rm.GetString("phase_var1"),
-		                         "Violet", "PV1", list, 1));
+		                         "Violet", "PV1", new List<string>(list), 1));
 	    members.Add(new phase_object(true, rm.GetString("phase_var2"),
-		                         "LightPink", "PV2", list, 1));
+		                         "LightPink", "PV2", new List<string>(list), 1));
 	    members.Add(new phase_object(true, rm.GetString("phase_var3"),
-		                         "LightBlue", "PV3", list, 1));
+		                         "LightBlue", "PV3", new List<string>(list), 1));
 	}
 	public string get_phase_object_color(string shift)
 	{
