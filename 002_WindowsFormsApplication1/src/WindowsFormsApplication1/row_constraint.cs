@@ -186,8 +186,8 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// Only the first get_pattern_length non-wildcard steps are written. Wildcard steps are
-        /// written as "*" but do not advance j, so inv_pattern is indexed by a count of
-        /// non-wildcard steps rather than by position.
+        /// written as "*" but do not advance j. inv_pattern is indexed by position in the
+        /// pattern.
         /// </summary>
         public string draw_pattern(singleA SingleA)
         {
@@ -199,8 +199,11 @@ namespace WindowsFormsApplication1
 
             int jj = get_pattern_length();
 
+            int k = -1;
+
             foreach (ShiftLevel SL in pattern)
             {
+                k++;
                 if (j >= jj)
                 {
                     break;
@@ -212,9 +215,8 @@ namespace WindowsFormsApplication1
                 }
                 else
                 {   
-                    // inv_pattern must have at least as many entries as there are non-wildcard
-                    // steps, or this throws.
-                    if (!inv_pattern[j])
+                    // Missing inv_pattern entries count as not inverted.
+                    if (!(inv_pattern.Count > k && inv_pattern[k]))
                     {
                         s += "<Shift>";
 
@@ -321,7 +323,7 @@ namespace WindowsFormsApplication1
             }
             else if (constraint_type == 1)
             {
-                // When max is 0, only Max is written; when min is 0, only Min is written. A
+                // When max is 0 or min is 0, only Max is written. A
                 // negative min is dropped by draw_min_value.
                 if (max_value == 0)
                 {
@@ -329,7 +331,7 @@ namespace WindowsFormsApplication1
                 }
                 else if (min_value == 0)
                 {
-                    s += draw_min_value(SingleA);
+                    s += draw_max_value(SingleA);
                 }
                 else
                 {
@@ -885,11 +887,11 @@ namespace WindowsFormsApplication1
             }
             if (dic.ContainsKey(def_name))
             {
-                dic[def_name].Add(new string2(group_name,staff_property_type));
+                dic[def_name].Add(new string2(group_name + ".", staff_property_type));
                 return ;
             }
             dic[def_name] = new List<string2>();
-            dic[def_name].Add(new string2(group_name, staff_property_type));
+            dic[def_name].Add(new string2(group_name + ".", staff_property_type));
             return ;
         }
 
@@ -1281,11 +1283,8 @@ namespace WindowsFormsApplication1
                                         {
                                             int u = 0;
                                             int did = get_value(D, di);
-                                            // The index passed to first_days_match is get_value(D,
-                                            // did), so did is used as a position in D. When did is
-                                            // at least D.Count, get_value returns -1, and -1 only
-                                            // matches when S1 is null or empty.
-                                            if (first_days_match(get_value(D, did), S1))
+                                            // The day did itself is tested against the first days.
+                                            if (first_days_match(did, S1))
                                             {
                                                 for (int m = 0; m < pattern.Count; m++)
                                                 {
