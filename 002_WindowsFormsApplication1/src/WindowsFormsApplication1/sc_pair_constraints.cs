@@ -194,7 +194,7 @@ namespace WindowsFormsApplication1
                 dic[def_name] = new List<string2>();
             }
             
-            dic[def_name].Add(new string2(def_name, day_type));
+            dic[def_name].Add(new string2(group_name + ".", day_type));
         }
 
 
@@ -382,7 +382,7 @@ namespace WindowsFormsApplication1
                         }else
                         if (sh1 == sh2 && shdaysum2_SAT==true)
                         {
-                            if(shift_typeA == sh1)
+                            if(shift_typeA == sh1 || shift_typeA == "")
                             {
                                 result.Add("NG");
                             }else if (shift_typeA != sh1)
