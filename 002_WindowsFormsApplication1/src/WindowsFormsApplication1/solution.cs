@@ -254,9 +254,10 @@ namespace WindowsFormsApplication1
                 foreach (DateTime one_day in alldays)
                 {
                     // members is indexed by position in the active person list and the all-days
-                    // list, so it must have at least that many rows and columns, or this throws.
+                    // list, so it must have at least that many rows, or this throws. Days beyond
+                    // a row's length are skipped.
                     // Cells with an empty shift are not written to the history.
-                    if (members[countperson][countday].shift != "")
+                    if (countday < members[countperson].Count && members[countperson][countday].shift != "")
                     {
                         history.set_history(one_member, one_day, members[countperson][countday]);
                     }
