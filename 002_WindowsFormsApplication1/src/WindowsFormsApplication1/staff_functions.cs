@@ -223,6 +223,16 @@ namespace WindowsFormsApplication1
             if (cs == ChangedSource.GroupPropertyChange)
             {
                 var group_properties_ = form4.get_active_primitive_properties();
+                List<Dictionary<string, string>> old_values = new List<Dictionary<string, string>>();
+                for (int i = 2; i <= gridControlEx1.RowCount; i++)
+                {
+                    Dictionary<string, string> row_values = new Dictionary<string, string>();
+                    for (int j = 4; j <= gridControlEx1.ColCount; j++)
+                    {
+                        row_values[gridControlEx1[0, j].Text] = gridControlEx1[i, j].Text;
+                    }
+                    old_values.Add(row_values);
+                }
                 // Same width as default_cols - 1: a property at index j sits in column 4 + j.
                 gridControlEx1.ColCount = group_properties_.Count + 3;
                 for (int j = 0; j < group_properties_.Count; j++)
@@ -245,9 +255,9 @@ namespace WindowsFormsApplication1
 
                 SGW.Load();
 
-                // Rows inserted since the last save are not in the list yet. They get new choice
-                // lists above, but their values are left alone.
-                for (int k = 2; k < list.Count + 2 && k <= gridControlEx1.RowCount; k++)
+                // Values are taken from each grid row as it was before the columns changed, so
+                // rows inserted since the last save keep their own values.
+                for (int k = 2; k <= gridControlEx1.RowCount; k++)
                 {
 
                     for (int j = 0; j < group_properties_.Count; j++)
@@ -256,9 +266,9 @@ namespace WindowsFormsApplication1
                         // old values to "".
                         string str = gridControlEx1[0, j + 4].Text;
 
-                        if (list[k - 2].properties.ContainsKey(str))
+                        if (old_values[k - 2].ContainsKey(str))
                         {
-                            gridControlEx1[k, j + 4].CellValue = list[k - 2].properties[str];
+                            gridControlEx1[k, j + 4].CellValue = old_values[k - 2][str];
                         }
                         else
                         {
@@ -320,7 +330,7 @@ namespace WindowsFormsApplication1
                 string name = gridControlEx1[i, 2].Text.RemoveWhitespace();
                 string comment = gridControlEx1[i, 3].Text;
                 Dictionary<string, string> properties = new Dictionary<string, string>();
-                for (int j = 4; j <= gridControlEx1.ColCount + 1; j++)
+                for (int j = 4; j <= gridControlEx1.ColCount; j++)
                 {
                     string prop_title = gridControlEx1[0, j].Text;
                     string prop_value = gridControlEx1[i, j].CellValue.ToString();
