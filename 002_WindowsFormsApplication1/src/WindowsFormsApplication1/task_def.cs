@@ -714,6 +714,7 @@ namespace WindowsFormsApplication1
                 to.another_labels = tmp_another_labels;
                 to.another_colors = tmp_another_colors;
                 to.auto_schedule = auto_schedule;
+                to.shift_ag_name = gridControlEx1[i, 7].Text;
                 list.Add(to);
             }
 
