@@ -231,7 +231,7 @@ namespace WindowsFormsApplication1
                 int d = 0;
                 foreach (DateTime date in this.allday_phases)
                 {
-                    if ( this.members[p][d].shift != "" )
+                    if ( d < this.members[p].Count && this.members[p][d].shift != "" )
                     {
                         this.history.set_history(staff, date, this.members[p][d]);
                     }
@@ -424,7 +424,7 @@ namespace WindowsFormsApplication1
                 for (int j = 0; j < num_of_shift_col; ++j)
                 {
                     IMigrantRange mr2 = ws.MigrantRange;
-                    mmr.ResetRowColumn(3, date_column_index + i * phase_per_day + j * span_width);
+                    mr2.ResetRowColumn(3, date_column_index + i * phase_per_day + j * span_width);
                     ws.Range[3, date_column_index + i * phase_per_day + j * span_width, 3,
                         date_column_index + i * phase_per_day + (j + 1) * span_width - 1].Merge();
 
@@ -454,8 +454,8 @@ namespace WindowsFormsApplication1
                 mr1.Value = name;
 
                 int staff_data_index = 2;
-                // A failing property lookup shows the message and leaves staff_index unchanged, so
-                // the next person is written on the same row.
+                // A failing property lookup shows the message and still advances staff_index, so
+                // the next person is written on its own row.
                 try
                 {
                     foreach (string staff_prop in staff_properties)
@@ -471,6 +471,7 @@ namespace WindowsFormsApplication1
                 catch (Exception ex )
                 {
                     MessageBox.Show(ex.Message.ToString() + " " + name);
+                    ++staff_index;
                 }
             }
 
