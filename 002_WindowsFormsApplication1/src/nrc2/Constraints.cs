@@ -1114,8 +1114,6 @@ namespace nrc2
         /// </summary>
         public void load(string file)
         {
-            string h_name = Path.GetFileName(file);
-            try
             {
                 string dir = Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(file)));
                 using (Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser( file, Encoding.GetEncoding("UTF-8")))
@@ -1151,9 +1149,6 @@ namespace nrc2
                     }
                 }
             }
-            catch
-            {
-            }
         }
 
         /// <summary>
@@ -1162,7 +1157,6 @@ namespace nrc2
         /// </summary>
         private void history_reader(string file)
         {
-            try
             {
                 Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser( file, Encoding.GetEncoding("UTF-8"));
                 history = new HISTORY();
@@ -1228,9 +1222,6 @@ namespace nrc2
                     }
                 }
             }
-            catch
-            {
-            }
         }
 
         /// <summary>
@@ -1239,7 +1230,6 @@ namespace nrc2
         /// </summary>
         private void weekdata_reader(string file)
         {
-            try
             {
                 Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser( file, Encoding.GetEncoding("UTF-8"));
                 WEEKDATA wd = new WEEKDATA();
@@ -1349,9 +1339,6 @@ namespace nrc2
                     }
                 }
             }
-            catch
-            {
-            }
         }
         /// <summary>
         /// Parses the scenario file by scanning each row for keywords; a keyword's count or value
@@ -1360,7 +1347,6 @@ namespace nrc2
         /// </summary>
         private void scenario_reader(string file)
         {
-            try
             {
                 Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser( file, Encoding.GetEncoding("UTF-8"));
                 scenario = new SCENARIO();
@@ -1540,9 +1526,6 @@ namespace nrc2
                         }
                     }
                 }
-            }
-            catch
-            {
             }
 
         }
