@@ -8,7 +8,17 @@ namespace schedule_nurse {
         private int day = -1; // 시작일 또는 그 이후 N일부터 시작 
         public double weight; // 가중치
         public string employee; // 개인 ID
-        public Date date; // ex: Sunday, October 8, 2017
+        public Date date = new Date(); // ex: Sunday, October 8, 2017
+
+        // 날짜 얻기
+        public System.DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
+            System.DateTime start = SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0);
+            // A day of 0 or more counts from StartDate; otherwise the stored date is used.
+            if(day >= 0) {
+                return start.AddDays(day);
+            }
+            return date.get_datetime();
+        }
 
         // 날짜 문자열 설정
         public void set_datagridview_day_string(string s) {
@@ -69,11 +79,12 @@ namespace schedule_nurse {
                 string a = s.Substring(i, e - i);
                 weight = Convert.ToInt32(a);
             }
-            // Only EmployeeID and Date are read, so after loading day stays -1 and the date picks
-            // the column.
+            // EmployeeID, Day and Date are read; a stored day picks the column, else the date does.
             foreach (XmlNode a in list) {
                 if (a.Name == "EmployeeID") {
                     employee = sp.get_employee(a.InnerText);
+                } else if (a.Name == "Day") {
+                    day = Convert.ToInt32(a.InnerText);
                 } else if (a.Name == "Date") {
                     date = new Date();
                     date.make_class(a);

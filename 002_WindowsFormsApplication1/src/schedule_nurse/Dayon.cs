@@ -9,12 +9,22 @@ namespace schedule_nurse {
         public int weight; // 가중치
         public string employee; // 개인 ID
         public string shift_type; // 쉼 D, Y 등
-        public Date date; // ex: Sunday, October 8, 2017
+        public Date date = new Date(); // ex: Sunday, October 8, 2017
+
+        // 날짜 얻기
+        public System.DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
+            System.DateTime start = SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0);
+            // A day of 0 or more counts from StartDate; otherwise the stored date is used.
+            if(day >= 0) {
+                return start.AddDays(day);
+            }
+            return date.get_datetime();
+        }
         
 
         // 날짜 문자열 설정
         public void set_datagridview_day_string(string s) {
-            // Integer text sets the day offset. Other text goes to date, which must already exist.
+            // Integer text sets the day offset. Other text goes to date.
             if (Gloval.TryParseToInt(s)) {
                 day = Convert.ToInt32(s);
                 return;
@@ -81,6 +91,8 @@ namespace schedule_nurse {
                     shift_type = sp.get_shift(a.InnerText);
                 } else if (a.Name == "EmployeeID") {
                     employee = sp.get_employee(a.InnerText);
+                } else if (a.Name == "Day") {
+                    day = Convert.ToInt32(a.InnerText);
                 } else if (a.Name == "Date") {
                     date = new Date();
                     date.make_class(a);

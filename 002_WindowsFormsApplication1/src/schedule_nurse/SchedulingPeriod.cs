@@ -154,7 +154,7 @@ namespace schedule_nurse
             {
                 foreach (Dayoff d in dayoffrequests.array)
                 {
-                    DateTime date = d.date.get_datetime();
+                    DateTime date = d.get_datetime(SingleA);
                     ShiftLevel sl = new ShiftLevel();
                     sl.shift = "Y";
                     if (d.weight > 0)
@@ -168,7 +168,7 @@ namespace schedule_nurse
             {
                 foreach (Dayon d in dayonrequests.array)
                 {
-                    DateTime date = d.date.get_datetime();
+                    DateTime date = d.get_datetime(SingleA);
                     ShiftLevel sl = new ShiftLevel();
                     SortedSet<string> tmp_shifts = new SortedSet<string>();
                     tmp_shifts.Add("Y");
