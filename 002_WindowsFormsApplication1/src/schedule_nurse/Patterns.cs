@@ -30,7 +30,7 @@ namespace schedule_nurse {
                 s += "<Weight>" + weight.ToString(CultureInfo.InvariantCulture) + "</Weight>";
             }
             if (label != null) {
-                s += "<Label>" + label + "</Label>";
+                s += "<Label>" + System.Security.SecurityElement.Escape(label) + "</Label>";
             }
             return s + "</" + tag + ">";
         }

@@ -295,9 +295,8 @@ namespace schedule_nurse
                 ++nof;
             }
 
-            // Adds at most one trailing blank, so the length reaches get_days only when a single
-            // day is missing at the end.
-            if (list.Count != sp.get_days())
+            // Adds trailing blanks until the length reaches get_days.
+            while (list.Count < sp.get_days())
                 list.Add("");
             return list;
         }
@@ -397,7 +396,7 @@ namespace schedule_nurse
             string text = "";
             text += this.draw_class_name_begin();
             text += "<Label>";
-            text += this.label;
+            text += System.Security.SecurityElement.Escape(this.label);
             text += "</Label>";
             text += "<WEIGHT>";
             text += this.weight.ToString();
@@ -517,7 +516,7 @@ namespace schedule_nurse
                 ++nof;
             }
 
-            if (list.Count != sp.get_days())
+            while (list.Count < sp.get_days())
                 list.Add("");
             return list;
         }
