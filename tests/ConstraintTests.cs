@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -244,6 +246,103 @@ namespace Tests
             Assert.Equal(S(f, "cantdeletepage"), texts.Single());
             Assert.Single(pcs.members);
             Assert.Equal(1, tc.TabCount);
+            f.Close();
+        }
+
+        [Fact]
+        public void Xml_export_writes_both_bounds_of_a_cover_rule_and_the_max_of_a_row_rule_with_min_0()
+        {
+            Form1 f = TestApp.Start();
+            singleA s = f.get_singleA();
+            column_constraint c = new column_constraint("cover");
+            c.use = true;
+            c.constraint_type = 1;
+            c.primary_day_type = S(f, "alldays");
+            c.staff_property_type = S(f, "all");
+            c.shift_type = S(f, "dayshift");
+            c.min_value = 2;
+            c.max_value = 3;
+            s.get_column_constraints().members[0].members[0] = c;
+            row_constraint r = new row_constraint("nights");
+            r.use = true;
+            r.constraint_type = 1;
+            r.staff_property_type = S(f, "all");
+            r.min_value = 0;
+            r.max_value = 2;
+            r.pattern = new List<ShiftLevel> { new ShiftLevel(S(f, "nightshift")) };
+            r.inv_pattern = new List<bool> { false };
+            s.get_row_constraints().members[0].members[0] = r;
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            Assert.True(f.export_xml(path));
+            string xml = File.ReadAllText(path);
+            File.Delete(path);
+            Assert.Contains("<Min >2</Min><Max >3</Max>", xml);
+            Assert.Contains("<Max><Count>2</Count></Max>", xml);
+            f.Close();
+        }
+
+        [Fact]
+        public void Staff_group_aggregates_with_blank_member_slots_hold_only_what_their_members_name()
+        {
+            Form1 f = TestApp.Start();
+            singleA s = f.get_singleA();
+            List<string> persons = s.get_active_persons_list();
+            s.get_group_aggregates().members.Add(new group_aggregate("OR", new List<string> { persons[0], "", "" }, "OneOf", true));
+            s.get_group_aggregates().members.Add(new group_aggregate("NOT", new List<string> { persons[0], "" }, "AllBut", true));
+            Assert.Equal(new[] { persons[0] }, s.get_property_persons_list("OneOf"));
+            Assert.Equal(persons.Skip(1).OrderBy(p => p), s.get_property_persons_list("AllBut").OrderBy(p => p));
+            f.Close();
+        }
+
+        [Fact]
+        public void Same_named_rules_on_two_tabs_with_overlapping_days_or_staff_are_listed_with_their_tab_names()
+        {
+            Form1 f = TestApp.Start();
+            singleA s = f.get_singleA();
+            string all_days = S(f, "alldays");
+            foreach (pair_constraints_group g in s.get_pair_constraints().members)
+            {
+                g.use = true;
+                g.members[0].use = true;
+                g.members[0].def_name = "pair";
+                g.members[0].day_type = all_days;
+            }
+            foreach (column_constraints_group g in s.get_column_constraints().members)
+            {
+                g.members[0].use = true;
+                g.members[0].def_name = "cover";
+                g.members[0].primary_day_type = all_days;
+            }
+            foreach (row_constraints_group g in s.get_row_constraints().members)
+            {
+                g.members[0].use = true;
+                g.members[0].def_name = "row";
+                g.members[0].staff_property_type = S(f, "all");
+            }
+            s.get_solutions().save_singleA(s);
+            StringCollection columns = new StringCollection(), rows = new StringCollection();
+            s.get_saved_column_constraints(columns);
+            s.get_saved_row_constraints(rows);
+            foreach (pair_constraints_group g in s.get_pair_constraints().members) Assert.Contains(g.def_name + ".pair", columns.Cast<string>());
+            foreach (column_constraints_group g in s.get_column_constraints().members) Assert.Contains(g.def_name + ".cover", columns.Cast<string>());
+            foreach (row_constraints_group g in s.get_row_constraints().members) Assert.Contains(g.def_name + ".row", rows.Cast<string>());
+            f.Close();
+        }
+
+        [Fact]
+        public void Pasting_a_copied_column_ending_with_a_newline_leaves_the_cell_below_alone()
+        {
+            Form1 f = TestApp.Start();
+            f.gen_ccf(1);
+            constraint_base cb = page(window<column_constraint_form>(f), 0);
+            GridControl g = cb.get_grid();
+            g[4, 2].Text = "keep";
+            g.CurrentCell.MoveTo(2, 2);
+            Clipboard.SetDataObject("A\nB\n");
+            typeof(constraint_base).GetMethod("Paste", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cb, new object[] { null, EventArgs.Empty });
+            Assert.Equal("B", g[3, 2].Text);
+            Assert.Equal("keep", g[4, 2].Text);
             f.Close();
         }
     }

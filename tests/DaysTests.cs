@@ -145,6 +145,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Moving_the_top_two_user_day_rows_to_the_bottom_moves_their_day_sets_with_them()
+        {
+            Form1 f = TestApp.Start();
+            UserControl7 own = open_days<UserControl7>(f, "userControl71");
+            GridControlEx grid = get<GridControlEx>(own, "gridControlEx1");
+            date_objects dos = f.get_singleA().get_date_objects();
+            List<date_object> user = dos.members.Where(o => !o.predefined).ToList();
+            // The grid reports a drag of rows 1 and 2 below the last row.
+            get<MulticastDelegate>(grid, "RowsMoved", typeof(GridControl)).DynamicInvoke(grid, new GridRangeMovedEventArgs(1, 2, user.Count - 1));
+            Assert.Equal(user.Skip(2).Concat(user.Take(2)), dos.members.Where(o => !o.predefined));
+            f.Close();
+        }
+
+        [Fact]
         public void A_day_aggregate_set_with_the_Set_button_is_stored_and_survives_save_and_open()
         {
             Form1 f = TestApp.Start();

@@ -204,6 +204,39 @@ namespace Tests
         }
 
         [Fact]
+        public void Import_nrc2_with_a_missing_week_file_is_refused_with_one_message_and_keeps_the_open_project()
+        {
+            write("nrc/miss/Sc.txt", "SCENARIO = miss\nWEEKS = 2\n\nSKILLS = 1\nNurse\n\nSHIFT_TYPES = 1\nEarly (1,5)\n\n"
+                + "FORBIDDEN_SHIFT_TYPES_SUCCESSIONS\nEarly 0\n\nCONTRACTS = 1\nFullTime (3,5) (2,5) (1,3) 1 1\n\nNURSES = 1\nN1 FullTime 1 Nurse\n");
+            write("nrc/miss/H0.txt", "HISTORY\n0 miss\n\nNURSE_HISTORY\nN1 0 0 Early 2 2 0\n");
+            write("nrc/miss/WD-1.txt", "WEEK_DATA\nmiss\n\nREQUIREMENTS\nEarly Nurse (1,1) (1,1) (1,1) (1,1) (1,1) (0,1) (0,1)\n\nSHIFT_OFF_REQUESTS = 1\nN1 Any Mon\n");
+            // Week WD-0 is named on the command line but does not exist.
+            string run = write("nrc/runs/miss/run.txt", "java -jar validator.jar --sce miss/Sc.txt --his miss/H0.txt "
+                + "--weeks miss/WD-0.txt miss/WD-1.txt --sols runs/miss/Sol.txt\n");
+            Form1 f = TestApp.Start();
+            singleA before = f.get_singleA();
+            bool ok = true;
+            Assert.Single(Dialogs.Dismiss(() => ok = f.import_nrc2(run)));
+            Assert.False(ok);
+            Assert.Same(before, f.get_singleA());
+            f.Close();
+        }
+
+        [Fact]
+        public void Import_xml_places_day_off_and_day_on_requests_given_by_day_number()
+        {
+            Form1 f = TestApp.Start();
+            string xml = Tiny.Replace("<EmployeeID>A</EmployeeID><Date>2010-01-06</Date>", "<EmployeeID>A</EmployeeID><Day>2</Day>")
+                .Replace("<EmployeeID>B</EmployeeID><Date>2010-01-09</Date>", "<EmployeeID>B</EmployeeID><Day>5</Day>");
+            bool ok = false;
+            Assert.Empty(Dialogs.Dismiss(() => ok = f.import_xml(write("by_day.xml", xml))));
+            Assert.True(ok);
+            Assert.Equal("Y/2", schedule(f.get_singleA(), 0).Split(' ')[2]);      // 2010-01-06
+            Assert.Equal("YNot/3", schedule(f.get_singleA(), 1).Split(' ')[5]);   // 2010-01-09
+            f.Close();
+        }
+
+        [Fact]
         public void Export_xml_writes_a_scheduling_period_that_reads_back()
         {
             Form1 f = TestApp.Start();

@@ -153,5 +153,49 @@ namespace Tests
             f.Close();
             File.Delete(path);
         }
+
+        [Fact]
+        public void The_formatted_export_writes_the_last_day_of_days_starting_far_right_for_a_name_holding_a_space()
+        {
+            Form1 f = TestApp.Start();
+            singleA s = f.get_singleA();
+            ResourceManager rm = f.get_resource_manager();
+            int prev = s.get_previous_month_days();
+            int month = s.get_this_month_days();
+            List<DateTime> days = s.get_alldays_list();
+            s.get_staff_properties().members[0].def_name = "スタッフ 名1";
+            Solve(s, rm, 1);
+            s.get_solutions().members[0].members[0][prev] = new ShiftLevel("夜勤");
+            s.get_solutions().members[0].members[0][prev + month - 1] = new ShiftLevel("夜勤");
+            // The template: the staff-name title in column 10, the days from column 11.
+            string path = Path.Combine(Path.GetTempPath(), "sched_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            IWorkbook wb = new ExcelEngine().Excel.Workbooks.Create(1);
+            IWorksheet ws = wb.Worksheets[0];
+            ws.Name = "roster";
+            IMigrantRange mr = ws.MigrantRange;
+            for (int d = 0; d < month; d++)
+            {
+                mr.ResetRowColumn(1, 11 + d);
+                mr.Value = days[prev + d].Day.ToString();
+            }
+            mr.ResetRowColumn(2, 10);
+            mr.Value = rm.GetString("staffname");
+            mr.ResetRowColumn(3, 10);
+            mr.Value = "スタッフ 名1";
+            wb.SaveAs(path);
+            excel_import_pages pages = s.get_excel_import_pages();
+            pages.export_file_path = path;
+            pages.ex_members.Add(new excel_export_page("roster", rm.GetString("excel_formatted_export"), new List<string2>(), true));
+
+            Assert.Empty(Dialogs.Dismiss(() => f.solution_excel_export()));
+            using (ClosedXML.Excel.XLWorkbook book = new ClosedXML.Excel.XLWorkbook(path))
+            {
+                ClosedXML.Excel.IXLWorksheet sheet = book.Worksheet("roster");
+                Assert.Equal("夜", sheet.Cell(3, 11).GetString());
+                Assert.Equal("夜", sheet.Cell(3, 11 + month - 1).GetString());
+            }
+            f.Close();
+            File.Delete(path);
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid;
 using WindowsFormsApplication1;
 using Xunit;
 
@@ -122,6 +123,7 @@ namespace Tests
             Assert.Equal("Newcomer", sp.def_name);
             Assert.Equal("night only", sp.get_comment());
             Assert.Equal(value, sp.properties[gp.def_name]);
+            Assert.Equal(s.get_group_properties().get_active_primitive_properties().Select(p => p.def_name).OrderBy(x => x), sp.properties.Keys.OrderBy(x => x));
             Assert.Equal(new[] { task }, sp.tasks.ToArray());
             Assert.Equal(37, s.get_staff_properties().members.Count);
             f.Close();
@@ -139,6 +141,24 @@ namespace Tests
             List<string> texts = Dialogs.Dismiss(() => field<Button>(st, "button1").PerformClick());
             Assert.Equal(new[] { "(2)" + f.get_resource_manager().GetString("name_sb_set") }, texts);
             Assert.Same(before, f.get_singleA().get_staff_properties().members);
+            f.Close();
+        }
+
+        [Fact]
+        public void Staff_rows_delete_with_a_selection_reaching_the_header_keeps_the_header_rows()
+        {
+            Form1 f = TestApp.Start();
+            f.gen_form4(1);
+            staff st = field<staff>(window<Form4>(f), "staff1");
+            GridControlEx grid = field<GridControlEx>(st, "gridControlEx1");
+            int rows = grid.RowCount;
+            string header = grid[1, 2].Text, third = grid[4, 2].Text;
+            grid.CurrentCell.MoveTo(3, 2);
+            grid.Model.SelectedRanges.Add(GridRangeInfo.Cells(1, 0, 3, 0));
+            Ui.Call(grid, "rows_delete", grid, EventArgs.Empty);
+            Assert.Equal(rows - 2, grid.RowCount);
+            Assert.Equal(header, grid[1, 2].Text);
+            Assert.Equal(third, grid[2, 2].Text);
             f.Close();
         }
 

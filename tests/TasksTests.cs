@@ -68,6 +68,18 @@ namespace Tests
         }
 
         [Fact]
+        public void Set_on_the_task_tab_keeps_each_tasks_aggregate_name()
+        {
+            Form1 f = TestApp.Start();
+            task_object t = f.get_singleA().get_task_objects().members[0];
+            t.shift_ag_name = "日勤";
+            task_def td = open_tab<task_def>(f, "task_def1");
+            press(td, "button1");
+            Assert.Equal("日勤", f.get_singleA().get_task_objects().get_task_object(t.def_name).shift_ag_name);
+            f.Close();
+        }
+
+        [Fact]
         public void Task_aggregate_is_stored_with_its_members()
         {
             Form1 f = TestApp.Start();
@@ -154,6 +166,29 @@ namespace Tests
             Assert.Equal(rows + 1, g.RowCount);
             UserControlEx ux = open_tab<UserControlEx>(f, "userControlEx1");
             Assert.Contains("Packing", field<GridControlEx>(ux, "gridControlEx1")[7, 6].ChoiceList.Cast<string>());
+            f.Close();
+        }
+
+        [Fact]
+        public void Excel_import_of_a_one_phase_requirement_sheet_makes_a_work_shift_of_one_phase()
+        {
+            string file = temp("one_phase.xlsx");
+            Form1 f = TestApp.Start();
+            ResourceManager rm = f.get_resource_manager();
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Sheet1");
+                ws.Cell(1, 1).Value = rm.GetString("phases");
+                ws.Cell(1, 2).Value = 1;
+                ws.Cell(2, 1).Value = rm.GetString("processname");
+                ws.Cell(2, 2).Value = rm.GetString("attribute");
+                wb.SaveAs(file);
+            }
+            Assert.Empty(import(f, file, "process_requirement"));
+
+            shift_object work = f.get_singleA().get_shift_objects().members.Single(m => m.def_name == "Work");
+            Assert.Equal(16, work.work_hours);
+            Assert.Equal(1, work.num_cnt);
             f.Close();
         }
 
