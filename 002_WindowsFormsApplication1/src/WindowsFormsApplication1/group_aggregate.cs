@@ -56,7 +56,7 @@ namespace WindowsFormsApplication1
             {
                 if (group_name == "") continue;
                 tmp += "<Skill>";
-                tmp += group_name;
+                tmp += System.Security.SecurityElement.Escape(group_name);
                 tmp += "</Skill>\r\n";
             }
             tmp += " </SkillGroup >\r\n";
@@ -136,6 +136,7 @@ namespace WindowsFormsApplication1
             {
                 foreach (string s in members)
                 {
+                    if (s == "") continue;
                     SortedSet<string> tmp = SingleA.get_property_persons_list(s);//nullかも
                     if (tmp != null)
                     {
@@ -180,6 +181,7 @@ namespace WindowsFormsApplication1
                 SortedSet<string> tmp_or = new SortedSet<string>();
                 foreach (string s in members)
                 {
+                    if (s == "") continue;
                     SortedSet<string> tmp = SingleA.get_property_persons_list(s);//nullかも
                     if (tmp != null)
                     {
