@@ -37,8 +37,8 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// Matches only if every restricted phase of that person's day holds an allowed task index.
-        /// On success it adds this pattern's count and hours; on failure the ref totals are
-        /// untouched.
+        /// On success it adds this pattern's count and, when set, its hours; on failure the ref
+        /// totals are untouched.
         /// </summary>
         public bool phase_match_check(singleA SingleA, int person, int day, List<List<ShiftLevel>> rarray, ref int num_cnt_, ref int work_hours_)
         {

@@ -215,8 +215,8 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// Rebuilds the history from scratch, keeping only non-empty shifts. members must have at
-        /// least as many rows as active persons and as many entries per row as day phases, in the
-        /// same order.
+        /// least as many rows as active persons, in the same order; day phases beyond a row's length
+        /// are skipped.
         /// </summary>
         public void save_as_history(singleA SingleA)
         {

@@ -41,7 +41,6 @@ namespace schedule_nurse {
                 s += day.ToString();
                 s += "</Day>";
             }
-            // date is read without a null check, so it must be set even when day is used.
             if (date.has_date_indication()) {
                 s += "<Date>";
                 s += date.make_xml_string();
@@ -62,7 +61,7 @@ namespace schedule_nurse {
 
         // 가중치확인
         public bool is_soft_constraint() {
-            // Always false: day-off requests are not weighted.
+            // Always false; nothing calls this.
             return false;
         }
         

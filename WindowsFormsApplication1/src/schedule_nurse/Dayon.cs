@@ -44,7 +44,6 @@ namespace schedule_nurse {
                 s += day.ToString();
                 s += "</Day>";
             }
-            // date is read without a null check, so it must be set before this is called.
             if(date.has_date_indication()) {
                 s += "<Date>";
                 s += date.make_xml_string();
@@ -67,7 +66,7 @@ namespace schedule_nurse {
 
         // 가중치확인
         public bool is_soft_constraint() {
-            // Always false: these requests are never weighted.
+            // Always false; nothing calls this.
             return false;
         }
         
@@ -85,8 +84,8 @@ namespace schedule_nurse {
                 weight = Convert.ToInt32(a);
             }
             foreach (XmlNode a in list) {
-                // Only ShiftTypeID or Shift, EmployeeID and Date are read, so day stays -1 after
-                // loading.
+                // ShiftTypeID or Shift, EmployeeID, Day and Date are read; a stored day picks the
+                // column, else the date does.
                 if (a.Name == "ShiftTypeID" || a.Name == "Shift") {
                     shift_type = sp.get_shift(a.InnerText);
                 } else if (a.Name == "EmployeeID") {
