@@ -30,9 +30,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            string w_one = "<DayOff weight=\"" + weight + "\">";
-
-            string s = w_one;
+            string s = "<DayOff weight=\"" + weight + "\">";
             s += "<EmployeeID>";
             s += employee;
             s += "</EmployeeID>";

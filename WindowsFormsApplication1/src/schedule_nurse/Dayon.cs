@@ -34,8 +34,7 @@ namespace schedule_nurse {
 
         // xml 코딩
         public string make_xml_string() {
-            string w_default = "<DayOn weight=\"" + weight + "\">";
-            string s = w_default;
+            string s = "<DayOn weight=\"" + weight + "\">";
             s += "<EmployeeID>";
             s += employee;
             s += "</EmployeeID>";

@@ -44,8 +44,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            string w_default = "<ShiftOff weight=\"" + weight + "\">";
-            string s = w_default;
+            string s = "<ShiftOff weight=\"" + weight + "\">";
             s += "<EmployeeID>";
             s += employee;
             s += "</EmployeeID>";

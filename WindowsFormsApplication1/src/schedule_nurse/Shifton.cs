@@ -46,9 +46,7 @@ namespace schedule_nurse {
         }
         // xml 코딩
         public string make_xml_string() {
-            string w_one = "<ShiftOn weight=\"" + weight + "\">";
-
-            string s = w_one;
+            string s = "<ShiftOn weight=\"" + weight + "\">";
             s += "<EmployeeID>";
             s += employee;
             s += "</EmployeeID>";
