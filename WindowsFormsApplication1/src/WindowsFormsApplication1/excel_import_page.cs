@@ -2169,9 +2169,9 @@ namespace WindowsFormsApplication1 {
             IMigrantRange d = worksheet.MigrantRange;
             for (int i = 0; i < 10; i++) {
                 d.ResetRowColumn(row, col_start + i);
-                string dccc = d.CalculatedValue.Trim();
+                string cell_text = d.CalculatedValue.Trim();
                 try {
-                    int a = int.Parse(dccc);
+                    int a = int.Parse(cell_text);
                     return col_start + i;
                 }
                 catch (Exception ex) {

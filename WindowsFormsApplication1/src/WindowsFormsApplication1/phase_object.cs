@@ -49,10 +49,10 @@ namespace WindowsFormsApplication1
                 // phase 1 is column 7.
                 int d = day * sps + p;
                 string ass_shift_def = rarray[person][d].shift;
-                int debug = SingleA.TO.get_item(ass_shift_def);
+                int task_no = SingleA.TO.get_item(ass_shift_def);
                 if (task_sets[p].Count != 0)
                 {
-                    if (task_sets[p].Contains(debug) == false)
+                    if (task_sets[p].Contains(task_no) == false)
                     {
                         return false;
                     }

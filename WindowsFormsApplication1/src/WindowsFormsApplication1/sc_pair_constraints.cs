@@ -370,8 +370,8 @@ namespace WindowsFormsApplication1
 
                     string shdaysum1 = sarray[person1][dy].shift;
                     string shdaysum2 = sarray[person2][dy].shift;
-                    bool shdaysum2_SAT = SingleA.get_phases().has_phase(shdaysum1);
-                    bool shdaysum2_SUN = SingleA.get_phases().has_phase(shdaysum2);
+                    bool person1_has_phase = SingleA.get_phases().has_phase(shdaysum1);
+                    bool person2_has_phase = SingleA.get_phases().has_phase(shdaysum2);
 
                     if (const_or_request)
                     {
@@ -380,7 +380,7 @@ namespace WindowsFormsApplication1
                         {
                             result.Add(".");
                         }else
-                        if (sh1 == sh2 && shdaysum2_SAT==true)
+                        if (sh1 == sh2 && person1_has_phase==true)
                         {
                             if(shift_typeA == sh1 || shift_typeA == "")
                             {
@@ -409,7 +409,7 @@ namespace WindowsFormsApplication1
                             result.Add(".");
                         }else
                         {
-                            if(sh1 == sh2 && shdaysum2_SAT == true)
+                            if(sh1 == sh2 && person1_has_phase == true)
                             {
                                 // 指定されたシフトタイプと一致してれば OK
                                 if (shift_typeA == sh1)
@@ -430,7 +430,7 @@ namespace WindowsFormsApplication1
                             }
                             else
                             {
-                                if (sh1 != sh2 && shdaysum2_SAT == true)
+                                if (sh1 != sh2 && person1_has_phase == true)
                                 {
                                     // 指定されたシフトタイプと一致してれば ng
                                     if (shift_typeA == sh1)

@@ -380,7 +380,7 @@ namespace WindowsFormsApplication1
                 ++index_of_dates;
             }
 
-            foreach (string avatar in task_names)
+            foreach (string task_name in task_names)
             {
                 // Count columns for the task names sit directly to the right of the last date
                 // column, continuing the same running index.

@@ -1508,11 +1508,11 @@ namespace schedule_nurse
                     // to day A+k.
                     TimeSpan ts = st - startdate;
                     int A = ts.Days;
-                    foreach (ShiftLevel slslsl in rc.pattern)
+                    foreach (ShiftLevel sl in rc.pattern)
                     {
                         // Pattern entries with an empty shift name ("*") are skipped, and pcnt
                         // does not advance for them.
-                        if (slslsl.shift.Length != 0)
+                        if (sl.shift.Length != 0)
                         {
                             if (pcnt != 0)
                             {
@@ -1525,7 +1525,7 @@ namespace schedule_nurse
                             }
                             t += "X[" + this.person_name + "]";
                             t += "[制約開始日+" + (A + pcnt).ToString() + "]";
-                            t += "[" + slslsl.shift + "]";
+                            t += "[" + sl.shift + "]";
                             if (isinv)
                             {
                                 t += ")";
@@ -1723,8 +1723,8 @@ namespace schedule_nurse
                         // When no employee has more than one skill, a skill that parses as an
                         // integer goes to IDs. A skill containing "roup" goes to Groups, and the
                         // rest go to Skills.
-                        int rire;
-                        if (int.TryParse(sk, out rire))
+                        int skill_number;
+                        if (int.TryParse(sk, out skill_number))
                         {
                             IDs.members.Add(sk);
                         }
@@ -2310,8 +2310,8 @@ namespace schedule_nurse
             }
             else if (date.has_date_indication())
             {
-                int cvbn = day_selection(date);
-                foreach (int v in days_list) { if (v >= cvbn) { selected_day.Add(v); } }
+                int start_day = day_selection(date);
+                foreach (int v in days_list) { if (v >= start_day) { selected_day.Add(v); } }
             }
             else if (day_string.Length >= 1)
             {
