@@ -19,7 +19,7 @@ namespace WindowsFormsApplication1
         private TabPage tp;
         private int index;
         private solution_form owner;
-        private int default_cell_width = 40;
+        private int default_cell_width = data_grid.default_cellwidth_;
         private singleA SingleA;        // the open project
         private singleA saved;          // the project as it was solved
         private ResourceManager rm;
