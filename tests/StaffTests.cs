@@ -162,8 +162,8 @@ namespace Tests
             f.Close();
         }
 
-        // A new project has no phases; phase objects need at least one (the phase grid is not a
-        // window of this part), so two are set on the project as the INRC-II import does.
+        // A new project has no phases; phase objects need at least one (the program opens no
+        // window for the phase grid), so two are set on the project as the INRC-II import does.
         static Form1 start_with_phases()
         {
             Form1 f = TestApp.Start();
