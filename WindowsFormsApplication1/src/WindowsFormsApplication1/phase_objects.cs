@@ -207,15 +207,14 @@ namespace WindowsFormsApplication1
 	}
 	public override void initialize(singleA SingleA, ResourceManager rm)
 	{
-	    // Each default gets its own copy of this list, so a change made through one member's
-	    // list stays with that member.
-	    var list = new List<string>(); 
+	    // Each default gets its own empty list, so a change made through one member's list stays
+	    // with that member.
 	    members.Add(new phase_object(true, rm.GetString("phase_var1"),
-		                         "Violet", "PV1", new List<string>(list), 1));
+		                         "Violet", "PV1", new List<string>(), 1));
 	    members.Add(new phase_object(true, rm.GetString("phase_var2"),
-		                         "LightPink", "PV2", new List<string>(list), 1));
+		                         "LightPink", "PV2", new List<string>(), 1));
 	    members.Add(new phase_object(true, rm.GetString("phase_var3"),
-		                         "LightBlue", "PV3", new List<string>(list), 1));
+		                         "LightBlue", "PV3", new List<string>(), 1));
 	}
 	public string get_phase_object_color(string shift)
 	{
