@@ -157,9 +157,4 @@ namespace WindowsFormsApplication1
             }
         }
     }
-
-    /// <summary>
-    /// Per-shift phase definitions (members) plus the single day-wide phase list they are numbered
-    /// against.
-    /// </summary>
 }

@@ -273,6 +273,10 @@ namespace WindowsFormsApplication1
         }
     }
 
+    /// <summary>
+    /// Per-shift phase definitions (members) plus the single day-wide phase list they are numbered
+    /// against.
+    /// </summary>
     [Serializable]
     public class phases : BaseClass
     {
