@@ -149,10 +149,7 @@ namespace schedule_nurse {
 
         // 날짜 얻기
         public DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
-            if (day >= 0) {
-                return SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0).AddDays(day);
-            }
-            return date.get_datetime();
+            return Gloval.get_datetime(SingleA, day, date);
         }
         // xml을 클래스로
         public void make_class(XmlNode node, SchedulingPeriod sp) {

@@ -11,13 +11,8 @@ namespace schedule_nurse {
         public Date date = new Date(); // ex: Sunday, October 8, 2017
 
         // 날짜 얻기
-        public System.DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
-            System.DateTime start = SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0);
-            // A day of 0 or more counts from StartDate; otherwise the stored date is used.
-            if(day >= 0) {
-                return start.AddDays(day);
-            }
-            return date.get_datetime();
+        public DateTime get_datetime(WindowsFormsApplication1.singleA SingleA) {
+            return Gloval.get_datetime(SingleA, day, date);
         }
 
         // 날짜 문자열 설정

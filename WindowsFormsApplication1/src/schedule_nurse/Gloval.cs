@@ -16,6 +16,13 @@ namespace schedule_nurse {
         public static string get_contract(string s) {
             return s == null ? null : s.Trim();
         }
+        // 날짜 얻기: a day of 0 or more counts from StartDate; otherwise the stored date is used.
+        public static DateTime get_datetime(WindowsFormsApplication1.singleA SingleA, int day, Date date) {
+            if (day >= 0) {
+                return SingleA.get_date_objects().get_date_object_by_name("StartDate").get_DateTime(0).AddDays(day);
+            }
+            return date.get_datetime();
+        }
     }
 
     // 기간 (시작, 끝) 키
