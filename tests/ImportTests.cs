@@ -169,6 +169,53 @@ namespace Tests
         }
 
         [Fact]
+        public void Import_xml_converts_a_workload_whose_max_is_in_its_second_time_unit_or_whose_shifts_have_no_length()
+        {
+            Form1 f = TestApp.Start();
+            string split = Tiny.Replace("<TimeUnits><Max><Count>2400</Count></Max><Min><Count>960</Count></Min></TimeUnits>",
+                "<TimeUnits><Min><Count>960</Count></Min></TimeUnits><TimeUnits><Max><Count>2400</Count></Max></TimeUnits>");
+            bool ok = false;
+            Assert.Empty(Dialogs.Dismiss(() => ok = f.import_xml(write("split.xml", split))));
+            Assert.True(ok);
+            row_constraint workload = rows(f.get_singleA()).Single(x => pattern(x) == "!Y" && x.constraint_type == (int)row_constraint.TYPES.RANGE);
+            Assert.Equal(new[] { 2, 5 }, new[] { workload.min_value, workload.max_value });
+
+            string untimed = Tiny.Replace("<EndTime>15:00:00</EndTime><Duration>480</Duration>", "").Replace("<EndTime>07:00:00</EndTime><Duration>480</Duration>", "");
+            Assert.Empty(Dialogs.Dismiss(() => ok = f.import_xml(write("untimed.xml", untimed))));
+            Assert.True(ok);
+            f.Close();
+        }
+
+        [Fact]
+        public void Requests_by_shift_group_and_a_contract_without_patterns_are_written_shown_and_drawn()
+        {
+            string xml = Tiny.Replace("<ShiftOff weight=\"1\"><Shift>N</Shift>", "<ShiftOff weight=\"1\"><ShiftGroupID>All</ShiftGroupID>")
+                .Replace("<ShiftOn weight=\"1\"><Shift>E</Shift>", "<ShiftOn weight=\"1\"><ShiftGroupID>All</ShiftGroupID>");
+            xml = xml.Substring(0, xml.IndexOf("<Patterns>")) + xml.Substring(xml.IndexOf("</Patterns>") + "</Patterns>".Length);
+            schedule_nurse.SchedulingPeriod sp = read(xml);
+            Assert.Contains("<Contract ID=\"FT\">\r\n</Contract>", sp.make_xml_string());
+            Assert.Equal("All", Ui.Field<schedule_nurse.ShiftonRequests>(sp, "shiftonrequests").array.Single().get_datagridview_shift());
+            Assert.Equal("$Inv($Or(X[1][1][_E],X[1][1][_N]));\r\n", Ui.Field<schedule_nurse.ShiftoffRequests>(sp, "shiftoffrequests").draw_constraint(sp));
+        }
+
+        [Fact]
+        public void Weekend_and_pattern_terms_of_the_external_constraint_stay_on_the_periods_days()
+        {
+            Form1 f = TestApp.Start();
+            Dialogs.Dismiss(() => f.import_xml(write("ten.xml", Tiny.Replace("2010-01-10", "2010-01-13"))));
+            singleA s = f.get_singleA();
+            schedule_nurse.SchedulingPeriod.lang weekend = new schedule_nurse.SchedulingPeriod.lang { person_name = "A", constraint_name = "W", max = 1 };
+            weekend.make_week_end_constraint(s);
+            Assert.EndsWith("W_:$SeqLE(0,1,0,$Or($Inv(X[A][制約開始日+5][Y]),$Inv(X[A][制約開始日+6][Y])));\n", s.get_solving_parameters().external_constraint);
+
+            row_constraint day2 = rows(s).Single(x => pattern(x) == "E");
+            schedule_nurse.SchedulingPeriod.lang two = new schedule_nurse.SchedulingPeriod.lang { person_name = "A", constraint_name = "P", members = new List<row_constraint> { day2, day2 } };
+            two.make_external_constraint(s);
+            Assert.EndsWith("P_:$SeqLE(0,0,0,$And(X[A][制約開始日+2][E]),$And(X[A][制約開始日+2][E]));\n", s.get_solving_parameters().external_constraint);
+            f.Close();
+        }
+
+        [Fact]
         public void Import_nrc2_builds_staff_shifts_and_constraints()
         {
             write("nrc/n003w1/Sc-n003w1.txt", "SCENARIO = n003w1\nWEEKS = 1\n\nSKILLS = 1\nNurse\n\nSHIFT_TYPES = 2\nEarly (1,5)\nLate (2,5)\n\n"

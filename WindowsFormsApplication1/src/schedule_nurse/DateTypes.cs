@@ -485,7 +485,10 @@ namespace schedule_nurse
         {
             string result = "<Contract ID=\"" + id;
             result += "\">\r\n";
-            result += patterns.make_xml_string();
+            if (this.patterns != null)
+            {
+                result += patterns.make_xml_string();
+            }
             result += "</Contract>\r\n";
             return result;
         }
@@ -682,11 +685,10 @@ namespace schedule_nurse
         {
             if (array.Count >= 1)
             {
-                if(array[0].max == null)
+                if(array[0].max != null)
                 {
-                    return 0;
+                    return array[0].max.count;
                 }
-                return array[0].max.count;
             }
             if(array.Count >= 2)
             {

@@ -645,7 +645,7 @@ namespace schedule_nurse
                             if (target_max == 0) { target_max = -1; }
                             // The minimum is rounded up, so a partial shift still counts as one
                             // whole shift.
-                            if ((c.workload.get_min() % target_timeunit) >= 1) { target_min++; }
+                            if (target_timeunit > 0 && (c.workload.get_min() % target_timeunit) >= 1) { target_min++; }
                             tmp.constraint_type = (int)row_constraint.TYPES.RANGE;
                             tmp.max_value = target_max;
                             tmp.min_value = target_min;
@@ -1422,7 +1422,7 @@ namespace schedule_nurse
                 // Steps through the period a week at a time and takes days i+5 and i+6 of each
                 // week. The $Inv of "Y" means "working", so each term is true when either day is
                 // worked. Example: 30 days gives terms for days 5/6, 12/13, 19/20 and 26/27.
-                for (int i = 0; i < days; i += 7)
+                for (int i = 0; i + 6 < days; i += 7)
                 {
                     if (i != 0)
                     {
@@ -1502,7 +1502,7 @@ namespace schedule_nurse
                     }
                     int pcnt = 0;
                     string t = "$And(";
-                    DateTime st = DateTime.Parse(rc.first_day_type); //開始日付
+                    DateTime st = SingleA.get_property_datetime(rc.first_day_type).Min; //開始日付
                     DateTime startdate= SingleA.get_date_objects().get_date_object_by_name("StartDate").dates[0];
                     // A is the offset in days from the period start. Pattern element k then refers
                     // to day A+k.

@@ -134,8 +134,8 @@ namespace schedule_nurse {
             string s = "";
             int day0 = get_startday(sp);
             int person = sp.get_person_n(employee);
-            // Only a shift type produces output; an entry with just a group ID emits nothing.
-            // Person 2, day 5, shift D gives $Inv(X[2][5][_D]);
+            // A shift type, else a group looked up by ID, is negated. Person 2, day 5, shift D
+            // gives $Inv(X[2][5][_D]);
             if (shift_type != null) {
                 s += "$Inv(X[";
                 s += person.ToString();
@@ -144,6 +144,8 @@ namespace schedule_nurse {
                 s += "][_";
                 s += shift_type;
                 s += "]);\r\n";
+            } else if (shift_group_id != null) {
+                s += "$Inv(" + sp.get_shift_group(shift_group_id).draw_element(person, day0) + ");\r\n";
             }
             return s;
         }

@@ -81,8 +81,8 @@ namespace schedule_nurse {
             if (shift_type != null && shift_type.Length >= 1) {
                 return shift_type;
             } else {
-                // Falls back to the embedded group object's id, not shift_group_id.
-                return shiftgroup.id;
+                // Falls back to the embedded group object's id, else shift_group_id.
+                return shiftgroup != null ? shiftgroup.id : shift_group_id;
             }
         }
 
