@@ -154,6 +154,10 @@ namespace Tests
             Assert.Equal(macro.Type.PAIR, t);
             Assert.Equal(s.get_pair_constraints().members[0].def_name, gr);
             Assert.Equal(0, no);
+            p.day_type = "NoSuchDays";
+            bool valid = true;
+            Assert.Single(Dialogs.Dismiss(() => valid = s.eval_macro(f.get_resource_manager())));
+            Assert.False(valid);
             f.Close();
         }
 

@@ -729,13 +729,13 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// The first failing rule is shown in a message box and the rest are not checked. The
-        /// exception is not passed on, so the caller still sees success.
+        /// The first failing rule is shown in a message box, the rest are not checked and false
+        /// is returned; unused or unnamed groups count as passing.
         /// </summary>
-        public void eval_macro(singleA SingleA, ResourceManager rm)
+        public bool eval_macro(singleA SingleA, ResourceManager rm)
         {
-            if (!use) return;
-            if (def_name == "") return;
+            if (!use) return true;
+            if (def_name == "") return true;
 
             foreach (pair_constraint p in members)
             {
@@ -746,10 +746,10 @@ namespace WindowsFormsApplication1
                 }catch(Exception e)
                 {
                     System.Windows.Forms.MessageBox.Show(p.def_name + " has exception " + e.Message);
-                    return;
+                    return false;
                 }
             }
-            
+            return true;
 
         }
 
@@ -888,7 +888,10 @@ namespace WindowsFormsApplication1
             {
                 foreach (pair_constraints_group p in members)
                 {
-                    p.eval_macro(SingleA, rm);
+                    if (!p.eval_macro(SingleA, rm))
+                    {
+                        return false;
+                    }
                 }
                 return true;
             }
