@@ -57,6 +57,7 @@ namespace Tests
             grid[r, 2].CellValue = "Extra";
             grid[r, 3].CellValue = "Red";
             grid[r, 4].CellValue = "X";
+            grid[r, 8].CellValue = "Xa";
             grid[2, 2].CellValue = "Day2";
             field<Button>(sd, "button1").PerformClick();
 
@@ -64,6 +65,7 @@ namespace Tests
             shift_object added = s.get_shift_objects().members.Last();
             Assert.Equal(new[] { "Extra", "Red", "X" }, new[] { added.def_name, added.color, added.label });
             Assert.True(added.use);
+            Assert.Equal("Extra", s.get_shift_objects().get_shift_fm_label("Xa"));
             Assert.Equal("Day2", s.get_shift_objects().members[0].def_name);
             Assert.DoesNotContain(s.get_shift_aggregates().members, a => a.members.Contains(day));
             Assert.Contains("Extra", s.get_staff_properties().members[0].shifts);

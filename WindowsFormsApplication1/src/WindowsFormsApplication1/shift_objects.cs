@@ -69,9 +69,7 @@ namespace WindowsFormsApplication1
 		    {
 			if (l == label)
 			{
-			    // A match on an alternate label returns the label itself, not def_name, while a
-			    // main-label match returns def_name.
-			    return label;
+			    return o.def_name;
 			}
 		    }
 		}
