@@ -179,7 +179,7 @@ namespace WindowsFormsApplication1
             {
                 var name = gridControlEx1[i, 1].Text.RemoveWhitespace();
                 SortedSet<string> hs = new SortedSet<string>();                
-                for (int j = 2; (j <= gridControlEx1.ColCount + 1); j++)
+                for (int j = 2; (j <= gridControlEx1.ColCount); j++)
                 {
                     var shift_name = gridControlEx1[0, j].Text;
                     var str = gridControlEx1[i, j].CellValue.ToString();
