@@ -53,6 +53,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Random_initial_tasks_land_on_the_first_phase_of_the_chosen_days()
+        {
+            Form1 f = TestApp.Start();
+            task_schedule_form form = Open(f);
+            data_grid dg = Find<scheduling_input>(form).get_data_grid();
+            string saturday = f.get_resource_manager().GetString("String1Sat");
+            Call(dg, "gen_random", "タスク1", 5, saturday);
+            GridControl g = dg.get_grid();
+            IEnumerable<int> saturdays = f.get_singleA().get_property_days(saturday).Select(d => 2 + d * 2);
+            Assert.Equal(saturdays, Enumerable.Range(2, g.ColCount - 1).Where(c => g[3, c].ImageIndex >= 0));
+            f.Close();
+        }
+
+        [Fact]
         public void A_task_maximum_below_its_minimum_is_shown_and_not_stored()
         {
             Form1 f = TestApp.Start();

@@ -1045,11 +1045,13 @@ namespace WindowsFormsApplication1
 		}
 		/// <summary>
 		/// Picks a random day index from property_days and returns its grid column (index + 2, the
-		/// day offset) when that cell is empty. After 1000 tries it gives up and returns -1, so a
-		/// person whose matching days are all filled gets no more entries.
+		/// day offset; in phase mode the day's first phase column) when that cell is empty. After
+		/// 1000 tries it gives up and returns -1, so a person whose matching days are all filled
+		/// gets no more entries.
 		/// </summary>
 		private int get_non_active_day( int p, SortedSet<int> property_days, Random rnd) {
 			int pdays = property_days.Count ;
+			int ph_per_day = phase_mode ? SingleA.get_shift_phases_per_day() : 1 ;
 			int count=0 ;
 			while( count++ < 1000 ) {
 				int ix = rnd.Next( pdays ) ;
@@ -1061,8 +1063,8 @@ namespace WindowsFormsApplication1
 					}
 					ii++ ;
 				}
-				if ( gridControl1[p,nnew+2].ImageIndex < 0 ) {
-					return nnew + 2 ;
+				if ( gridControl1[p,nnew*ph_per_day+2].ImageIndex < 0 ) {
+					return nnew*ph_per_day + 2 ;
 				}
 			}
 			return -1 ;
